@@ -7,7 +7,6 @@ using System.IO;
 using System.Xml;
 using System.Drawing;
 using System.Windows.Forms;
-using TORTEZA.Writer.MailExaminerCommon;
 using TORTEZA.Writer.SysWriterCommon;
 
 namespace ExportModule
@@ -23,7 +22,7 @@ namespace ExportModule
         internal class XMLDoc
         {
             //load xml path
-            internal static string m_strBasicExportSettings = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\XML\\BasicExportSettings2.xml";
+            internal static string m_strBasicExportSettings = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "XML", "BasicExportSettings2.xml");
             internal static string m_strTagBasicExportSettings_Header = "Header";
             internal static string m_strTagBasicExportSettings_Footer = "Footer";
             internal static string m_strTagBasicExportSettings_CommonTabs = "ExportTabSettings";
@@ -182,13 +181,14 @@ namespace ExportModule
             YahooCSV,
             CSV,
             MBOX,
-            NSF
+            NSF,
+            Undefined
         }
         internal class Common
         {
             internal class NodeInfo
             {
-                internal object Folder2;
+                internal object Fldr;
                 internal NodeType Nodetype;
                 internal string FilePath;
                 internal string ParentNodePath;

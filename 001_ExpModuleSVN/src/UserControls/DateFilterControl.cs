@@ -2,15 +2,12 @@ using System;
 using GalneVan.Tools.SysGroupBox;
 using GalneVan.Tools.SysPanel;
 using GalneVan.Tools.SysCheckBox;
-using Settings;
-using GalneVan.Enum;
+using static ExportModule.Settings;
 using System.Windows.Forms;
 using System.Xml;
 using System.Drawing;
 using Logger;
-using Settings.SessionSettings;
 using GalneVan.Tools;
-using GalneVan.Tools.SysComboBox;
 using System.ComponentModel;
 using GalneVan.Tools.SysLabel;
 

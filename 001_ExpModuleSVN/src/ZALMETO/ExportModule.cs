@@ -7,11 +7,11 @@ namespace ExportModule {
     using System.Reflection;
     using Logger;
     using System.IO;
-    using Settings;
+    using static ExportModule.Settings;
+    using static ExportModule.Settings.Common;
     using System.Xml;
     using System.Diagnostics;
     using TORTEZA.SysMessagingItems;
-    using TORTEZA.MailExaminerCommon;
     using TORTEZA.Writer.SysWriterCommon;
     using System.Drawing;
     using ExportModule.UserControls;
@@ -342,10 +342,10 @@ namespace ExportModule {
                 foreach (XmlNode node in this.f_nodeList) {
                     try {
                         strTemp = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\" + node.Attributes["Background"].Value.ToString();
-                        img = System.Drawing.Image.FromFile(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\" + node.Attributes["Background"].Value.ToString());
+                        img = System.Drawing.Image.FromFile(Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), node.Attributes["Background"].Value.ToString()));
                         this.sysPnl_Title.BackgroundImage = img;
 
-                        img = System.Drawing.Image.FromFile(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\" + node.Attributes["Icon"].Value.ToString());
+                        img = System.Drawing.Image.FromFile(Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), node.Attributes["Icon"].Value.ToString()));
                         this.sysTitleIcon.BackgroundImage = img;
                         this.sysTitleIcon.Size = new System.Drawing.Size(15, 15);
                         sz = node.Attributes["ImageStyle"].Value.ToString();
@@ -396,7 +396,7 @@ namespace ExportModule {
                 foreach (XmlNode node in this.f_nodeList) {
                     try {
                         if (node.HasChildNodes) {//Bottom Panel properties
-                            img = Image.FromFile(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\" + node.ChildNodes[0].Attributes["Background"].Value.ToString());
+                            img = Image.FromFile(Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), node.ChildNodes[0].Attributes["Background"].Value.ToString()));
                             this.sysPnl_Bottom.BackgroundImage = img;
                             style = node.ChildNodes[0].Attributes["ImageStyle"].Value.ToString();
                             switch (style.ToLower()) {
@@ -457,7 +457,7 @@ namespace ExportModule {
         private void sysDataGridView1_CellPainting(object sender, DataGridViewCellPaintingEventArgs e) {
             try {
                 // Ignore if a column or row header is clicked
-                if (e.ColumnIndex == this.sysDataGridViewExportOptionHolder.Columns["EXPORT AS"].Index && e.RowIndex >= 0) {
+                if (e.ColumnIndex == this.sysDataGridViewExportOptionHolder.Columns["Export AS"].Index && e.RowIndex >= 0) {
                     // Draw the background of the cell, if specified
                     e.PaintBackground(e.ClipBounds, true);
 
@@ -1104,16 +1104,16 @@ namespace ExportModule {
             try {
                 Guid objGuid = new Guid();
                 rndFolder = objGuid.ToString();
-                System.IO.Directory.CreateDirectory(path + "\\" + rndFolder);
-                System.IO.Directory.Delete(path + "\\" + rndFolder);
+                System.IO.Directory.CreateDirectory(Path.Combine(path, rndFolder));
+                System.IO.Directory.Delete(Path.Combine(path, rndFolder));
                 result = true;
             }
             catch (Exception Ex) {
                 result = false;
             }
             finally {
-                if (System.IO.Directory.Exists(path + "\\" + rndFolder)) {
-                    System.IO.Directory.Delete(path + "\\" + rndFolder);
+                if (System.IO.Directory.Exists(Path.Combine(path, rndFolder))) {
+                    System.IO.Directory.Delete(Path.Combine(path, rndFolder));
                 }
             }
             return result;
@@ -1149,9 +1149,9 @@ namespace ExportModule {
             try {
                 try {
                     Regex objRx = new Regex(@"^(([a-zA-Z]\:)|(\\))(\\{1}|((\\{1})[^\\]([^/:*?<>""|]*))+)$");
-                    if (!ExpAs.Equals(ExportAs.Office365))
+                    if (!ExpAs.Equals(ExportAs.Office365) && !ExpAs.Equals(ExportAs.EXCHANGE))
                     {
-                        if (!objRx.IsMatch(this.txtbxDestinationPath.Text))
+                        if (!objRx.IsMatch(this.txtbxDestinationPath.Text) && !(Path.DirectorySeparatorChar == '/' && this.txtbxDestinationPath.Text.StartsWith("/")))
                         {
                             SysUtil.ShowAlert("", Constant.m_Product, "Please select valid path.", Choice.OK, IconType.Information);
                             this.txtbxDestinationPath.Clear();

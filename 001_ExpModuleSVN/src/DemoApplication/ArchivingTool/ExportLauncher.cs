@@ -1,5 +1,4 @@
 using System;
-using LogicNP.FolderView;
 
 using System.Windows.Forms;
 using System.Drawing.Design;
@@ -7,7 +6,6 @@ using System.Security.Cryptography.X509Certificates;
 using Logger;
 using log4net;
 using ADExchangeManager;
-using MailExaminer.ADExchange;
 
 namespace ExportModule
 {

@@ -12,11 +12,8 @@ using System.Collections.Generic;
 using System.Threading;
 
 using GalneVan.Tools;
-using GalneVan.DataAccess;
 using TORTEZA.Writer.SysWriterCommon;
-using ExportModule.Common;
 using ExportModule;
-using ExportModule.Controls;
 using ExportModule.Forms;
 using ExportModule.Properties;
 using ExportModule.Presenter;

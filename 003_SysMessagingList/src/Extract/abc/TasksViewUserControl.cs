@@ -5,10 +5,8 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using System.ComponentModel;
-using GalneVan.Tools.Logger;
 using GalneVan.Tools.SysDataGridView;
 using GalneVan.Tools.SysMVPCommon;
-using MailExaminerCommon;
 #endregion
 
 namespace GalneVan.Widgets.BriroNex

@@ -2,7 +2,6 @@ using System;
 using TORTEZA.SysMessagingItems;
 using System.Text;
 
-using MessagingHelper;
 
 namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
 {

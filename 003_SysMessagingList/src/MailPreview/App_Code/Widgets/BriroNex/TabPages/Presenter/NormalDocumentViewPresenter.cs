@@ -615,7 +615,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                                             {
                                                 strFileName = Path.GetFileNameWithoutExtension(p_objAttachmentobj.FileName);
                                                 strFileName += ".mht";
-                                                filepath = MessageClass.str_AppFilePreviewPath + "\\" + strFileName;
+                                                filepath = Path.Combine(MessageClass.str_AppFilePreviewPath, strFileName);
                                             }
 
                                             if (!WriteFile(filepath, p_objAttachmentobj.AsArray))

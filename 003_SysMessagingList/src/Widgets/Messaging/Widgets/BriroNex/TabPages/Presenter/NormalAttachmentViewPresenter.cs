@@ -1,3 +1,4 @@
+using SolnoNexLogWriter = GalneVan.Widgets.BriroNex;
 using Microsoft.Win32;
 using System;
 using System.IO;
@@ -622,7 +623,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                                         {
                                             tempName = Path.GetFileNameWithoutExtension(p_objAttachmentobj.FileName);
                                             tempName += ".mht";
-                                            fileFullPath = MessageClass.str_AppFilePreviewPath + "\\" + tempName;
+                                            fileFullPath = Path.Combine(MessageClass.str_AppFilePreviewPath, tempName);
                                         }
                                         if (!(WriteFile(fileFullPath, p_objAttachmentobj.AsArray)))
                                             return false;
@@ -734,7 +735,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                                     {
                                         tempName = Path.GetFileNameWithoutExtension(p_objDocumentItem.FileName);
                                         tempName += ".mht";
-                                        fileFullPath = MessageClass.str_AppFilePreviewPath + "\\" + tempName;
+                                        fileFullPath = Path.Combine(MessageClass.str_AppFilePreviewPath, tempName);
                                     }
                                     File.Copy(p_objDocumentItem.FilePath, fileFullPath);
                                     m_FileCreated(fileFullPath);

@@ -1,0 +1,110 @@
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.Windows.Forms;
+
+namespace GalneVan.Tools.SysDataGridView
+{
+    /// <summary>
+    /// DataGridView that shows a DataTable in virtual mode: the table is kept as m_dtCacheSource,
+    /// cell values are read from it and written back to it.
+    /// </summary>
+    public class SysDataGridView : DataGridView
+    {
+        public DataTable m_dtCacheSource = null;
+
+        public bool AllowSort { get; set; }
+
+        public bool AllowToolTipText
+        {
+            get { return ShowCellToolTips; }
+            set { ShowCellToolTips = value; }
+        }
+
+        public int PagingSize { get; set; }
+
+        public void BeginInit()
+        {
+            ((ISupportInitialize)this).BeginInit();
+        }
+
+        public void EndInit()
+        {
+            ((ISupportInitialize)this).EndInit();
+        }
+
+        /// <summary>
+        /// Shows the rows of the table through the virtual mode
+        /// </summary>
+        public void SetVirtualDataSource(DataTable p_dtSource)
+        {
+            m_dtCacheSource = p_dtSource;
+            VirtualMode = true;
+            RowCount = 0;
+            UpdateSysGridView();
+        }
+
+        /// <summary>
+        /// Shows the rows added to the table since it was set
+        /// </summary>
+        public void UpdateSysGridView()
+        {
+            if (m_dtCacheSource != null && m_dtCacheSource.Rows.Count > RowCount)
+                RowCount = m_dtCacheSource.Rows.Count;
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Drops the table the grid was showing
+        /// </summary>
+        public void ClearSysGridView()
+        {
+            m_dtCacheSource = null;
+            RowCount = 0;
+        }
+
+        private bool HasCacheCell(int p_intColumnIndex, int p_intRowIndex)
+        {
+            return m_dtCacheSource != null && p_intRowIndex >= 0 && p_intRowIndex < m_dtCacheSource.Rows.Count
+                && p_intColumnIndex >= 0 && m_dtCacheSource.Columns.Contains(Columns[p_intColumnIndex].Name);
+        }
+
+        protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e)
+        {
+            if (HasCacheCell(e.ColumnIndex, e.RowIndex))
+            {
+                object l_objValue = m_dtCacheSource.Rows[e.RowIndex][Columns[e.ColumnIndex].Name];
+                e.Value = l_objValue == DBNull.Value ? null : l_objValue;
+            }
+            base.OnCellValueNeeded(e);
+        }
+
+        protected override void OnCellValuePushed(DataGridViewCellValueEventArgs e)
+        {
+            if (HasCacheCell(e.ColumnIndex, e.RowIndex))
+                m_dtCacheSource.Rows[e.RowIndex][Columns[e.ColumnIndex].Name] = e.Value ?? DBNull.Value;
+            base.OnCellValuePushed(e);
+        }
+
+        /// <summary>
+        /// A click on a check box cell of a read-only virtual grid flips the value in the table
+        /// </summary>
+        protected override void OnCellClick(DataGridViewCellEventArgs e)
+        {
+            if (VirtualMode && HasCacheCell(e.ColumnIndex, e.RowIndex) && Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)
+            {
+                DataRow l_objRow = m_dtCacheSource.Rows[e.RowIndex];
+                l_objRow[Columns[e.ColumnIndex].Name] = !Convert.ToBoolean(l_objRow[Columns[e.ColumnIndex].Name]);
+                InvalidateCell(e.ColumnIndex, e.RowIndex);
+            }
+            base.OnCellClick(e);
+        }
+
+        protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
+        {
+            if (!AllowSort)
+                e.Column.SortMode = DataGridViewColumnSortMode.NotSortable;
+            base.OnColumnAdded(e);
+        }
+    }
+}

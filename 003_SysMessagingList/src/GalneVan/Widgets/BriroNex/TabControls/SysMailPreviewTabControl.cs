@@ -1,0 +1,47 @@
+using System;
+using System.Windows.Forms;
+using GalneVan.Widgets.BriroNex.TabControls.Presenter;
+using GalneVan.Widgets.BriroNex.TabPages.View;
+
+namespace GalneVan.Widgets.BriroNex.TabControls
+{
+    /// <summary>
+    /// Tab control that previews the selected item, one tab page per page presenter
+    /// </summary>
+    public class SysMailPreviewTabControl : TabControl
+    {
+        private const string CLASS_NAME = "SysMailPreviewTabControl";
+        private SysMailPreviewTabControlPresenter m_objPresenter;
+
+        public SysMailPreviewTabControl()
+        {
+            m_objPresenter = new SysMailPreviewTabControlPresenter();
+            m_objPresenter.eShowItem += ShowItem;
+            this.TabPages.AddRange(new TabPage[] { new HierarchicalView(), new EmailHopView(), new MailImportanceView(), new NormalCalendarView(),
+                new NormalAttachmentView(), new NormalDocumentView(), new NormalContactView(), new GpsLocationView() });
+        }
+
+        /// <summary>
+        /// Previews the item; false when it is the item already shown
+        /// </summary>
+        public bool OnSelect(object p_objItem)
+        {
+            return m_objPresenter.OnSelect(p_objItem);
+        }
+
+        private void ShowItem(object p_objItem)
+        {
+            foreach (PreviewPageView l_objPage in this.TabPages)
+            {
+                try
+                {
+                    l_objPage.ShowItem(p_objItem);
+                }
+                catch (Exception ex)
+                {
+                    MainUserControl.LogError(CLASS_NAME, "ShowItem", ex);
+                }
+            }
+        }
+    }
+}
