@@ -38,6 +38,15 @@ namespace ExportModule
             rdoBtn_CheckedChanged(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// Stays in front of the option check boxes of the panel it is put on
+        /// </summary>
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            BringToFront();
+        }
+
         private void rdoBtn_CheckedChanged(object sender, EventArgs e)
         {
             Settings.GeneralSettings.m_strExchEnterMailbox = rdoBtnEnterMailbox.Checked;
@@ -72,23 +81,23 @@ namespace ExportModule
             this.SuspendLayout();
             this.ctrlUserValidation.Location = new Point(0, 0);
             this.rdoBtnEnterMailbox.AutoSize = true;
-            this.rdoBtnEnterMailbox.Location = new Point(3, 110);
+            this.rdoBtnEnterMailbox.Location = new Point(3, 98);
             this.rdoBtnEnterMailbox.Name = "rdoBtnEnterMailbox";
-            this.rdoBtnEnterMailbox.Text = "Enter destination mailbox";
+            this.rdoBtnEnterMailbox.Text = "Enter mailbox";
             this.rdoBtnEnterMailbox.CheckedChanged += new EventHandler(this.rdoBtn_CheckedChanged);
             this.lbl_MailboxExplanation.AutoSize = true;
-            this.lbl_MailboxExplanation.Location = new Point(22, 130);
+            this.lbl_MailboxExplanation.Location = new Point(130, 100);
             this.lbl_MailboxExplanation.Name = "lbl_MailboxExplanation";
             this.rdoBtnCsv.AutoSize = true;
-            this.rdoBtnCsv.Location = new Point(3, 150);
+            this.rdoBtnCsv.Location = new Point(3, 120);
             this.rdoBtnCsv.Name = "rdoBtnCsv";
             this.rdoBtnCsv.CheckedChanged += new EventHandler(this.rdoBtn_CheckedChanged);
-            this.sysTxtCsvPath.Location = new Point(22, 172);
+            this.sysTxtCsvPath.Location = new Point(22, 142);
             this.sysTxtCsvPath.Name = "sysTxtCsvPath";
             this.sysTxtCsvPath.Size = new Size(290, 22);
             this.sysTxtCsvPath.TextChanged += new EventHandler(this.sysTxtCsvPath_TextChanged);
             this.sysBtnBrowseCsv.FlatStyle = FlatStyle.Flat;
-            this.sysBtnBrowseCsv.Location = new Point(320, 171);
+            this.sysBtnBrowseCsv.Location = new Point(320, 141);
             this.sysBtnBrowseCsv.Name = "sysBtnBrowseCsv";
             this.sysBtnBrowseCsv.Size = new Size(114, 24);
             this.sysBtnBrowseCsv.Text = "Browse CSV";
@@ -102,7 +111,7 @@ namespace ExportModule
             this.Font = new Font("Segoe UI", 8.25F);
             this.ForeColor = Color.MidnightBlue;
             this.Name = "ExchangeExportControl";
-            this.Size = new Size(455, 200);
+            this.Size = new Size(455, 166);
             this.ResumeLayout(false);
         }
     }

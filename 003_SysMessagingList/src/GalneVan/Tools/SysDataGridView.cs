@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Data;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace GalneVan.Tools.SysDataGridView
@@ -45,12 +46,12 @@ namespace GalneVan.Tools.SysDataGridView
         }
 
         /// <summary>
-        /// Shows the rows added to the table since it was set
+        /// Shows the rows added to the table since it was set, one by one (each raises RowsAdded for its row)
         /// </summary>
         public void UpdateSysGridView()
         {
-            if (m_dtCacheSource != null && m_dtCacheSource.Rows.Count > RowCount)
-                RowCount = m_dtCacheSource.Rows.Count;
+            while (m_dtCacheSource != null && m_dtCacheSource.Rows.Count > RowCount)
+                RowCount++;
             Invalidate();
         }
 
@@ -98,6 +99,36 @@ namespace GalneVan.Tools.SysDataGridView
                 InvalidateCell(e.ColumnIndex, e.RowIndex);
             }
             base.OnCellClick(e);
+        }
+
+        /// <summary>
+        /// Columns bound to a DataTable with ExtendedProperties["Hidden"] are hidden
+        /// </summary>
+        protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
+        {
+            DataTable l_dtSource = DataSource as DataTable;
+            foreach (DataGridViewColumn l_objColumn in Columns)
+            {
+                if (l_dtSource != null && l_dtSource.Columns.Contains(l_objColumn.DataPropertyName)
+                    && Convert.ToBoolean(l_dtSource.Columns[l_objColumn.DataPropertyName].ExtendedProperties["Hidden"]))
+                    l_objColumn.Visible = false;
+            }
+            base.OnDataBindingComplete(e);
+        }
+
+        /// <summary>
+        /// An image value in a text column is drawn as the image
+        /// </summary>
+        protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
+        {
+            base.OnCellPainting(e);
+            Image l_objImage = e.Value as Image;
+            if (!e.Handled && l_objImage != null && e.RowIndex >= 0 && !(Columns[e.ColumnIndex] is DataGridViewImageColumn))
+            {
+                e.PaintBackground(e.ClipBounds, true);
+                e.Graphics.DrawImage(l_objImage, e.CellBounds.X + (e.CellBounds.Width - l_objImage.Width) / 2, e.CellBounds.Y + (e.CellBounds.Height - l_objImage.Height) / 2);
+                e.Handled = true;
+            }
         }
 
         protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
