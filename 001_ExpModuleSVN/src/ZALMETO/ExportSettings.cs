@@ -32,9 +32,9 @@ namespace ExportModule
                 {
                     foreach (XmlNode l_objType in l_objTypes.ChildNodes)
                     {
-                        if (l_objType.Attributes[XMLDoc.m_strVisibility].Value.ToLower() != "true")
-                            continue;
                         string l_strName = l_objType.Attributes[XMLDoc.m_strAttribName].Value;
+                        if (l_objType.Attributes[XMLDoc.m_strVisibility].Value.ToLower() != "true" || (l_strName.ToLower() == "nsf" && IntPtr.Size == 8))
+                            continue;
                         TabPage l_objPage = new TabPage(l_strName == "EXCHANGE" ? "LIVE EXCHANGE" : l_strName == "Office365" ? "Office 365" : l_strName);
                         l_objPage.Name = l_strName;
                         DateFilterControl l_objDateFilter = new DateFilterControl(GetSettingsNode(l_strName).SelectSingleNode("DateFilter"));
@@ -142,6 +142,7 @@ namespace ExportModule
             this.sysBtnOk.Size = new Size(75, 26);
             this.sysBtnOk.Text = "&OK";
             this.sysBtnOk.Click += new EventHandler(this.sysBtnOk_Click);
+            this.AcceptButton = this.sysBtnOk;
             this.BackColor = Color.FromArgb(228, 237, 254);
             this.ClientSize = new Size(660, 172);
             this.Controls.Add(this.sysTabExportTypes);

@@ -25,18 +25,18 @@ namespace ExportModule
             this.SuspendLayout();
             this.sysLblSystemFolders.Location = new Point(12, 12);
             this.sysLblSystemFolders.Name = "sysLblSystemFolders";
-            this.sysLblSystemFolders.Size = new Size(340, 110);
+            this.sysLblSystemFolders.Size = new Size(340, 140);
             this.sysLblSystemFolders.Text = "System folders are the folders that the mail client keeps for itself, not for your mail:\n\n"
                 + "Deleted Items, Drafts, Junk E-mail, Outbox, RSS Feeds, Sync Issues (Conflicts, Local Failures, Server Failures), "
                 + "Search Folders and Conversation Action Settings.\n\nWith \"Ignore System Folders\" they are left out of the export.";
             this.sysBtnOk.DialogResult = DialogResult.OK;
             this.sysBtnOk.FlatStyle = FlatStyle.Flat;
-            this.sysBtnOk.Location = new Point(277, 128);
+            this.sysBtnOk.Location = new Point(277, 158);
             this.sysBtnOk.Name = "sysBtnOk";
             this.sysBtnOk.Size = new Size(75, 26);
             this.sysBtnOk.Text = "OK";
             this.AcceptButton = this.sysBtnOk;
-            this.ClientSize = new Size(364, 164);
+            this.ClientSize = new Size(364, 194);
             this.Controls.Add(this.sysLblSystemFolders);
             this.Controls.Add(this.sysBtnOk);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
