@@ -51,6 +51,8 @@ namespace SysMessaging.Tests
             Assert.False(l_objPreview.OnSelect(NewMail("1", "Work")));
             Assert.True(l_objPreview.OnSelect(NewMail("1", "Work", "Urgent")));
             Assert.True(l_objPreview.OnSelect(NewMail("2")));
+            Assert.True(l_objPreview.OnSelect(new AppointmentItem()));
+            Assert.True(l_objPreview.OnSelect(NewMail("2")));
             Assert.Equal("Mailbox\\Inbox", ((HierarchicalView)l_objPreview.TabPages["HierarchicalView"]).DetailsText);
         }
 

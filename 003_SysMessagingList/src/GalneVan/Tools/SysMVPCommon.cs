@@ -52,13 +52,16 @@ namespace SysMVPCommon
         }
 
         /// <summary>
-        /// Shows the item, skipped when it is the item already shown. Returns whether it was shown.
+        /// Shows the item, skipped when it is the item already shown (null clears the selection). Returns whether it was shown.
         /// </summary>
         public bool OnSelect(object p_objItem)
         {
-            if (m_objSelectedItem != null && p_objItem != null && m_objSelectedItem.GetType() == p_objItem.GetType()
-                && CompareObjects(m_objSelectedItem, p_objItem))
+            if (p_objItem == null || (m_objSelectedItem != null && CompareObjects(m_objSelectedItem, p_objItem)))
+            {
+                if (p_objItem == null)
+                    m_objSelectedItem = null;
                 return false;
+            }
             m_objSelectedItem = p_objItem;
             if (eShowItem != null)
                 eShowItem(p_objItem);

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using GalneVan.Widgets.BriroNex.TabControls.Presenter;
 using GalneVan.Widgets.BriroNex.TabPages.View;
+using TORTEZA.SysMessagingItems;
 
 namespace GalneVan.Widgets.BriroNex.TabControls
 {
@@ -22,11 +23,16 @@ namespace GalneVan.Widgets.BriroNex.TabControls
         }
 
         /// <summary>
-        /// Previews the item; false when it is the item already shown
+        /// Previews the item; false when it is the mail already shown
         /// </summary>
         public bool OnSelect(object p_objItem)
         {
-            return m_objPresenter.OnSelect(p_objItem);
+            if (p_objItem is Mail)
+                return m_objPresenter.OnSelect(p_objItem);
+            // the presenter compares mails only: other items are always shown, and the next mail is shown again
+            m_objPresenter.OnSelect(null);
+            ShowItem(p_objItem);
+            return true;
         }
 
         private void ShowItem(object p_objItem)
