@@ -101,7 +101,7 @@ namespace SysMessaging.Tests
         /// <summary>
         /// Folder-tree mode as a calling program opens it, LIVE EXCHANGE chosen, the admin account validated
         /// </summary>
-        private static ExportOptionView OpenTreeView(bool p_bCheckFolders)
+        private static ExportOptionView OpenTreeView(bool p_bCheckFolders, string p_strType = "LIVE EXCHANGE", string p_strAdmin = ADMIN, string p_strPassword = "Admin#1")
         {
             Settings.GeneralSettings.m_strExchUseCSV = false;
             ExportOptionView l_objView = new ExportOptionView(true, false);
@@ -114,9 +114,9 @@ namespace SysMessaging.Tests
             l_objTree.Nodes.Add(l_objFile);
             l_objView.ShowFolderSelTreeView(l_objTree.Nodes, new ImageList());
             l_objView.sysTreeView_ExportList.Nodes[0].Checked = p_bCheckFolders;
-            ExportOptionViewTests.SelectType(l_objView, "LIVE EXCHANGE");
+            ExportOptionViewTests.SelectType(l_objView, p_strType);
             ExchangeExportControl l_objExchange = Find<ExchangeExportControl>(l_objView, "ExchangeExportControl");
-            FillAccount(l_objExchange.ctrlUserValidation, ADMIN, "Admin#1");
+            FillAccount(l_objExchange.ctrlUserValidation, p_strAdmin, p_strPassword);
             Assert.Empty(Alerts(l_objExchange.ctrlUserValidation.sysBtnValidate.PerformClick));
             return l_objView;
         }
@@ -167,6 +167,25 @@ namespace SysMessaging.Tests
             Type(l_objGrid, 3, l_intBob, "Bob#1");
             Assert.Equal("Valid", l_objGrid[4, l_intBob].Tag);
             Assert.Empty(Alerts(l_objExport.PerformClick));
+            Assert.False(l_objView.ExportCanceled);
+        }
+
+        [Fact]
+        public void Office365_MappingGrid_AccountAndPasswordValidated_ThenExport()
+        {
+            ExportOptionView l_objView = OpenTreeView(true, "Office 365", "admin@contoso.onmicrosoft.test", "O365Admin#1");
+            Assert.NotNull(Settings.GeneralSettings.m_objO365UserCredentials);
+            Assert.Empty(Alerts(Find<Button>(l_objView, "sysBtnNext").PerformClick));
+            DataGridView l_objGrid = MappingGrid(l_objView);
+            Assert.Equal("Office 365 Account Name", l_objGrid.Columns[2].Name);
+            Type(l_objGrid, 2, 0, "carol@contoso.onmicrosoft.test");
+            Type(l_objGrid, 3, 0, "Carol#1");
+            Assert.Equal("Carol#1", l_objGrid[3, 0].Tag);
+            Assert.True(l_objGrid[2, 0].Style.Font.Underline);
+            Assert.Equal(new[] { "Please enter valid office 365 account credentials." }, Alerts(Find<Button>(l_objView, "sysBtnExport").PerformClick));
+            Type(l_objGrid, 2, 1, "carol@contoso.onmicrosoft.test");
+            Type(l_objGrid, 3, 1, "Carol#1");
+            Assert.Empty(Alerts(Find<Button>(l_objView, "sysBtnExport").PerformClick));
             Assert.False(l_objView.ExportCanceled);
         }
 
