@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
@@ -78,14 +79,20 @@ namespace SysMessaging.Tests
             Assert.Equal(new[] { "B" }, l_lstSelected.Cast<GenericItemID>().Select(i => i.m_strGenericID));
 
             CheckBox l_objHeader = l_objGrid.Controls.OfType<CheckBox>().Single();
+            Action l_objClickHeader = () =>
+            {
+                Raise(l_objHeader, "OnClick", EventArgs.Empty);
+                Raise(l_objHeader, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            };
+            l_objClickHeader();
+            Assert.True(l_dtMails.Rows.Cast<DataRow>().All(r => (bool)r["Select All"]));
+            Assert.True(l_lstHeader.Last());
+            l_objClickHeader();
+            Assert.True(l_dtMails.Rows.Cast<DataRow>().All(r => !(bool)r["Select All"]));
+            Assert.False(l_lstHeader.Last());
             ClickRow(l_objGrid, 0, 0);
             Assert.Equal(new[] { true, false, false }, l_dtMails.Rows.Cast<DataRow>().Select(r => (bool)r["Select All"]));
             Assert.Equal(CheckState.Indeterminate, l_objHeader.CheckState);
-            l_objHeader.CheckState = CheckState.Unchecked;
-            l_objHeader.Checked = true;
-            Raise(l_objHeader, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
-            Assert.True(l_dtMails.Rows.Cast<DataRow>().All(r => (bool)r["Select All"]));
-            Assert.Equal(true, l_lstHeader.Last());
 
             Rectangle l_rcRow = l_objGrid.GetCellDisplayRectangle(1, 2, false);
             Raise(l_objGrid, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, l_rcRow.X + 2, l_rcRow.Y + 2, 0));

@@ -545,7 +545,6 @@ namespace GalneVan.Widgets.BriroNex
                 m_CkBox = new CheckBox();
                 Rectangle rect = sysDataGridViewMails.GetCellDisplayRectangle(0, -1, true);
                 m_CkBox.Size = new Size(16, 16);
-                m_CkBox.ThreeState = true;
                 m_CkBox.BackColor = System.Drawing.Color.Transparent;
                 Point p = new Point(rect.Width / 2 - m_CkBox.Width / 2 + 1, rect.Height / 2 - m_CkBox.Height / 2);
                 m_CkBox.Location = p;
