@@ -132,6 +132,51 @@ namespace SysMessaging.Tests
         }
 
         [Fact]
+        public void CheckShortcut_HeaderFollowsTheRows_KeysOnEmptyGridOrHiddenSelectColumnAreSafe()
+        {
+            var l_arrViews = new (Func<DataTable, UserControl> New, string Grid)[]
+            {
+                (t => new MailsViewUserControl(t), "sysDataGridViewMails"), (t => new CalendarsViewUserControl(t), "sysDataGridViewCalendar"),
+                (t => new TasksViewUserControl(t), "sysDataGridViewTasks"), (t => new JournalsViewUserControl(t), "sysDataGridViewJournals")
+            };
+            foreach (var l_objKind in l_arrViews)
+            {
+                DataTable l_dtItems = NewTable(new GenericItemID("A"), new GenericItemID("B"));
+                UserControl l_objView = l_objKind.New(l_dtItems.Clone());
+                SysDataGridView l_objGrid = Host(l_objView, l_objKind.Grid, l_dtItems);
+                CheckBox l_objHeader = l_objGrid.Controls.OfType<CheckBox>().Single();
+                Func<int, CheckState> l_objCheckRow = r => { l_objGrid.CurrentCell = l_objGrid[1, r]; PressKey(l_objView, Keys.Space); return l_objHeader.CheckState; };
+                Assert.Equal(CheckState.Indeterminate, l_objCheckRow(1));
+                Assert.Equal(CheckState.Checked, l_objCheckRow(0));
+                Assert.Equal(CheckState.Indeterminate, l_objCheckRow(0));
+                Assert.Equal(CheckState.Unchecked, l_objCheckRow(1));
+                Assert.True(l_dtItems.Rows.Cast<DataRow>().All(r => !(bool)r["Select All"]), l_objKind.Grid);
+
+                l_objView.GetType().GetMethod("ClearCatchedGridValue").Invoke(l_objView, null);
+                Assert.Null(l_objGrid.CurrentCell);
+                foreach (Keys l_enumKey in new[] { Keys.Down, Keys.Up, Keys.Space })
+                    PressKey(l_objView, l_enumKey);
+
+                DataTable l_dtHidden = NewTable(new GenericItemID("A"));
+                l_dtHidden.Columns["Select All"].ExtendedProperties["Hidden"] = true;
+                l_objView = l_objKind.New(l_dtHidden.Clone());
+                l_objGrid = Host(l_objView, l_objKind.Grid, l_dtHidden);
+                l_objGrid.CurrentCell = l_objGrid[1, 0];
+                PressKey(l_objView, Keys.Control | Keys.A);
+                PressKey(l_objView, Keys.Space);
+            }
+
+            SysDataGridView l_objToolkitGrid = new SysDataGridView { AllowUserToAddRows = false };
+            l_objToolkitGrid.Columns.Add(new DataGridViewCheckBoxColumn { Name = "Select All" });
+            DataTable l_dtUnset = new DataTable();
+            l_dtUnset.Columns.Add("Select All", typeof(bool));
+            l_dtUnset.Rows.Add(DBNull.Value);
+            l_objToolkitGrid.SetVirtualDataSource(l_dtUnset);
+            Raise(l_objToolkitGrid, "OnCellClick", new DataGridViewCellEventArgs(0, 0));
+            Assert.Equal(true, l_dtUnset.Rows[0]["Select All"]);
+        }
+
+        [Fact]
         public void CalendarsView_ClickRaisesTheAppointment()
         {
             AppointmentItem l_objFirst = new AppointmentItem(), l_objSecond = new AppointmentItem();

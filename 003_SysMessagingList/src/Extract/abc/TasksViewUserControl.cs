@@ -124,6 +124,7 @@ namespace GalneVan.Widgets.BriroNex
             }
             catch (Exception e)
             {
+                MainUserControl.LogError(CLASS_NAME, "TasksViewUserControl", e);
             }
         }
         #endregion Constructors
@@ -267,15 +268,19 @@ namespace GalneVan.Widgets.BriroNex
             switch (tempString)
             {
                 case "down":
-                    sysDataGridViewTasks_CellClick(sysDataGridViewTasks, new DataGridViewCellEventArgs(sysDataGridViewTasks.CurrentCell.ColumnIndex + 1, sysDataGridViewTasks.CurrentCell.RowIndex + 1));
+                    if (sysDataGridViewTasks.CurrentCell != null)
+                        sysDataGridViewTasks_CellClick(sysDataGridViewTasks, new DataGridViewCellEventArgs(sysDataGridViewTasks.CurrentCell.ColumnIndex + 1, sysDataGridViewTasks.CurrentCell.RowIndex + 1));
                     break;
                 case "up":
-                    sysDataGridViewTasks_CellClick(sysDataGridViewTasks, new DataGridViewCellEventArgs(sysDataGridViewTasks.CurrentCell.ColumnIndex - 1, sysDataGridViewTasks.CurrentCell.RowIndex - 1));
+                    if (sysDataGridViewTasks.CurrentCell != null)
+                        sysDataGridViewTasks_CellClick(sysDataGridViewTasks, new DataGridViewCellEventArgs(sysDataGridViewTasks.CurrentCell.ColumnIndex - 1, sysDataGridViewTasks.CurrentCell.RowIndex - 1));
                     break;
                 case "check":
-                    if (Boolean.Parse(sysDataGridViewTasks[0, sysDataGridViewTasks.CurrentCell.RowIndex].Value.ToString()))
+                    if (sysDataGridViewTasks.CurrentCell == null || m_CkBox == null)
+                        break;
+                    if (!Boolean.Parse(sysDataGridViewTasks[0, sysDataGridViewTasks.CurrentCell.RowIndex].Value.ToString()))
                     {
-                        sysDataGridViewTasks.m_dtCacheSource.Rows[sysDataGridViewTasks.CurrentCell.RowIndex]["Select All"] = false;
+                        sysDataGridViewTasks.m_dtCacheSource.Rows[sysDataGridViewTasks.CurrentCell.RowIndex]["Select All"] = true;
                         if (sysDataGridViewTasks.RowCount == sysDataGridViewTasks.m_dtCacheSource.Select("[Select All]= true").Length)
                         {
                             if (m_CkBox.CheckState != CheckState.Checked || m_CkBox.CheckState == CheckState.Indeterminate)
@@ -302,16 +307,17 @@ namespace GalneVan.Widgets.BriroNex
                     }
                     else
                     {
-                        if (!Boolean.Parse(sysDataGridViewTasks[0, sysDataGridViewTasks.CurrentCell.RowIndex].Value.ToString()))
+                        if (Boolean.Parse(sysDataGridViewTasks[0, sysDataGridViewTasks.CurrentCell.RowIndex].Value.ToString()))
                         {
-                            sysDataGridViewTasks.m_dtCacheSource.Rows[sysDataGridViewTasks.CurrentCell.RowIndex]["Select All"] = true;
+                            sysDataGridViewTasks.m_dtCacheSource.Rows[sysDataGridViewTasks.CurrentCell.RowIndex]["Select All"] = false;
                             if (sysDataGridViewTasks.RowCount == sysDataGridViewTasks.m_dtCacheSource.Select("[Select All]= false").Length)
                             {
                                 if (m_CkBox.CheckState == CheckState.Checked || m_CkBox.CheckState == CheckState.Indeterminate)
                                 {
                                     ProcessChkedChange = false;
                                     m_CkBox.CheckState = CheckState.Unchecked;
-                                    evt_TopCkBoxChecked(false);
+                                    if (evt_TopCkBoxChecked != null)
+                                        evt_TopCkBoxChecked(false);
                                 }
                             }
                             else
@@ -327,7 +333,7 @@ namespace GalneVan.Widgets.BriroNex
                     sysDataGridViewTasks.Refresh();
                     break;
                 case "checkall":
-                    if (m_CkBox.CheckState != CheckState.Indeterminate)
+                    if (m_CkBox != null && m_CkBox.CheckState != CheckState.Indeterminate)
                     {
                         if (m_CkBox.CheckState == CheckState.Checked)
                             m_CkBox.CheckState = CheckState.Unchecked;
@@ -340,8 +346,7 @@ namespace GalneVan.Widgets.BriroNex
                     }
                     break;
                 default:
-                    base.ProcessCmdKey(ref msg, keyData);
-                    break;
+                    return base.ProcessCmdKey(ref msg, keyData);
             }
             return false;
         }
@@ -591,13 +596,14 @@ namespace GalneVan.Widgets.BriroNex
                     sysDataGridViewTasks_CellClick(sender, cellArgs);
                 }
 
-                if ((Boolean)sysDataGridViewTasks.m_dtCacheSource.Rows[e.RowIndex]["m_IsDeleted"])
-                {
-                    foreach (DataGridViewCell dcr in sysDataGridViewTasks.Rows[e.RowIndex].Cells)
+                for (int l_intRow = e.RowIndex; l_intRow < e.RowIndex + e.RowCount; l_intRow++)
+                    if ((Boolean)sysDataGridViewTasks.m_dtCacheSource.Rows[l_intRow]["m_IsDeleted"])
                     {
-                        dcr.Style.ForeColor = Color.Red;
+                        foreach (DataGridViewCell dcr in sysDataGridViewTasks.Rows[l_intRow].Cells)
+                        {
+                            dcr.Style.ForeColor = Color.Red;
+                        }
                     }
-                }
             }
             catch (Exception ex)
             {
@@ -620,7 +626,7 @@ namespace GalneVan.Widgets.BriroNex
                 int m_ColumnIndex = sysDataGridViewTasks.HitTest(e.X, e.Y).ColumnIndex;
                 if (e.Button == MouseButtons.Right)
                 {
-                    sysDataGridViewTasks.SelectedRows[0].Selected = false;
+                    sysDataGridViewTasks.ClearSelection();
                     sysDataGridViewTasks.Rows[m_RowIndex].Selected = true;
 
                     if (evt_RightClick != null)
@@ -685,6 +691,8 @@ namespace GalneVan.Widgets.BriroNex
         {
             try
             {
+                if (sysDataGridViewTasks.RowCount == 0)
+                    return;
                 object point = sysDataGridViewTasks.Rows[0].Cells["Tag"].Value;
                 if (point != null && eGetTaskObject != null)
                 {
@@ -739,7 +747,8 @@ namespace GalneVan.Widgets.BriroNex
 
             try
             {
-                DisposeMembers();
+                if (disposing)
+                    DisposeMembers();
             }
             catch (Exception e)
             {

@@ -95,7 +95,7 @@ namespace GalneVan.Tools.SysDataGridView
             if (VirtualMode && HasCacheCell(e.ColumnIndex, e.RowIndex) && Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)
             {
                 DataRow l_objRow = m_dtCacheSource.Rows[e.RowIndex];
-                l_objRow[Columns[e.ColumnIndex].Name] = !Convert.ToBoolean(l_objRow[Columns[e.ColumnIndex].Name]);
+                l_objRow[Columns[e.ColumnIndex].Name] = l_objRow[Columns[e.ColumnIndex].Name] == DBNull.Value || !Convert.ToBoolean(l_objRow[Columns[e.ColumnIndex].Name]);
                 InvalidateCell(e.ColumnIndex, e.RowIndex);
             }
             base.OnCellClick(e);

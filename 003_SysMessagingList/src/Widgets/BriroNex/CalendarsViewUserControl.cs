@@ -180,22 +180,27 @@ namespace GalneVan.Widgets.BriroNex
                     switch (str_forkeydown)
                     {
                         case "down":
-                            sysDataGridViewCalendar_CellClick(sysDataGridViewCalendar, new DataGridViewCellEventArgs(sysDataGridViewCalendar.CurrentCell.ColumnIndex + 1, sysDataGridViewCalendar.CurrentCell.RowIndex + 1));
+                            if (sysDataGridViewCalendar.CurrentCell != null)
+                                sysDataGridViewCalendar_CellClick(sysDataGridViewCalendar, new DataGridViewCellEventArgs(sysDataGridViewCalendar.CurrentCell.ColumnIndex + 1, sysDataGridViewCalendar.CurrentCell.RowIndex + 1));
                             break;
                         case "up":
-                            sysDataGridViewCalendar_CellClick(sysDataGridViewCalendar, new DataGridViewCellEventArgs(sysDataGridViewCalendar.CurrentCell.ColumnIndex - 1, sysDataGridViewCalendar.CurrentCell.RowIndex - 1));
+                            if (sysDataGridViewCalendar.CurrentCell != null)
+                                sysDataGridViewCalendar_CellClick(sysDataGridViewCalendar, new DataGridViewCellEventArgs(sysDataGridViewCalendar.CurrentCell.ColumnIndex - 1, sysDataGridViewCalendar.CurrentCell.RowIndex - 1));
                             break;
                         case "check":
-                            if (!bool.Parse(this.sysDataGridViewCalendar[0, this.sysDataGridViewCalendar.CurrentCell.RowIndex].Value.ToString()))
+                            if (sysDataGridViewCalendar.CurrentCell == null || m_CkBox == null)
+                                break;
+                            if (bool.Parse(this.sysDataGridViewCalendar[0, this.sysDataGridViewCalendar.CurrentCell.RowIndex].Value.ToString()))
                             {
-                                sysDataGridViewCalendar.m_dtCacheSource.Rows[sysDataGridViewCalendar.CurrentCell.RowIndex]["Select All"] = true;
+                                sysDataGridViewCalendar.m_dtCacheSource.Rows[sysDataGridViewCalendar.CurrentCell.RowIndex]["Select All"] = false;
                                 if (sysDataGridViewCalendar.RowCount == sysDataGridViewCalendar.m_dtCacheSource.Select("[Select All] = false").Length)
                                 {
                                     if (m_CkBox.CheckState == CheckState.Checked || m_CkBox.CheckState == CheckState.Indeterminate)
                                     {
                                         ProcessChkedChange = false;
                                         m_CkBox.CheckState = CheckState.Unchecked;
-                                        evt_TopCkBoxChecked(false);
+                                        if (evt_TopCkBoxChecked != null)
+                                            evt_TopCkBoxChecked(false);
                                     }
                                 }
                                 else
@@ -209,7 +214,7 @@ namespace GalneVan.Widgets.BriroNex
                             }
                             else
                             {
-                                sysDataGridViewCalendar.m_dtCacheSource.Rows[sysDataGridViewCalendar.CurrentCell.RowIndex]["Select All"] = false;
+                                sysDataGridViewCalendar.m_dtCacheSource.Rows[sysDataGridViewCalendar.CurrentCell.RowIndex]["Select All"] = true;
                                 if (sysDataGridViewCalendar.RowCount == sysDataGridViewCalendar.m_dtCacheSource.Select("[Select All] = true").Length)
                                 {
                                     if (m_CkBox.CheckState == CheckState.Unchecked || m_CkBox.CheckState == CheckState.Indeterminate)
@@ -234,6 +239,8 @@ namespace GalneVan.Widgets.BriroNex
                             sysDataGridViewCalendar.Refresh();
                             break;
                         case "checkall":
+                            if (m_CkBox == null)
+                                break;
                             if (m_CkBox.CheckState == CheckState.Unchecked || m_CkBox.CheckState == CheckState.Indeterminate)
                                 m_CkBox.CheckState = CheckState.Checked;
                             else
@@ -243,14 +250,13 @@ namespace GalneVan.Widgets.BriroNex
                             sysDataGridViewCalendar.DefaultCellStyle.SelectionForeColor = Color.Black;
                             break;
                         default:
-                            base.ProcessCmdKey(ref msg, keyData);
-                            break;
+                            return base.ProcessCmdKey(ref msg, keyData);
                     }
                 }
             }
             else
             {
-                base.ProcessCmdKey(ref msg, keyData);
+                return base.ProcessCmdKey(ref msg, keyData);
             }
             return false;
         }
@@ -464,13 +470,14 @@ namespace GalneVan.Widgets.BriroNex
                     sysDataGridViewCalendar_CellClick(sender, e1);
                 }
                 //Selecting deleted mails row
-                if ((bool)sysDataGridViewCalendar.m_dtCacheSource.Rows[e.RowIndex]["m_IsDeleted"])
-                {
-                    foreach (DataGridViewCell rowtoUpdate in sysDataGridViewCalendar.Rows[e.RowIndex].Cells)
+                for (int l_intRow = e.RowIndex; l_intRow < e.RowIndex + e.RowCount; l_intRow++)
+                    if ((bool)sysDataGridViewCalendar.m_dtCacheSource.Rows[l_intRow]["m_IsDeleted"])
                     {
-                        rowtoUpdate.Style.ForeColor = Color.Red;
+                        foreach (DataGridViewCell rowtoUpdate in sysDataGridViewCalendar.Rows[l_intRow].Cells)
+                        {
+                            rowtoUpdate.Style.ForeColor = Color.Red;
+                        }
                     }
-                }
             }
             catch (Exception err) { MainUserControl.LogError(CLASS_NAME, "sysDataGridViewCalendar_RowsAdded", err); }
         }
@@ -486,7 +493,7 @@ namespace GalneVan.Widgets.BriroNex
                 if (e.Button == System.Windows.Forms.MouseButtons.Right)
                 {
                     //Deselect old rows if any
-                    sysDataGridViewCalendar.SelectedRows[0].Selected = false;
+                    sysDataGridViewCalendar.ClearSelection();
                     //select new one
                     sysDataGridViewCalendar.Rows[RowIndex].Selected = true;
                     if (evt_RightClick != null)
@@ -549,6 +556,7 @@ namespace GalneVan.Widgets.BriroNex
         {
             try
             {
+                if (sysDataGridViewCalendar.RowCount == 0) return;
                 object m_CalendarObj = sysDataGridViewCalendar.Rows[0].Cells["Tag"].Value;
                 if (m_CalendarObj != null && eGetCalendarObject != null)
                     eGetCalendarObject(m_CalendarObj);
@@ -578,7 +586,7 @@ namespace GalneVan.Widgets.BriroNex
             }
             try
             {
-                DisposeMembers();
+                if (disposing) DisposeMembers();
             }
             catch (Exception ex) { MainUserControl.LogError(CLASS_NAME, "  Dispose", ex); }
             base.Dispose(disposing);

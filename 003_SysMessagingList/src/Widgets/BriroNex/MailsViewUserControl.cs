@@ -216,17 +216,17 @@ namespace GalneVan.Widgets.BriroNex
                 switch (valFromKey)
                 {
                     case "down":
-                        sysDataGridViewMails_CellClick(sysDataGridViewMails, new DataGridViewCellEventArgs(sysDataGridViewMails.CurrentCell.ColumnIndex + 1, sysDataGridViewMails.CurrentCell.RowIndex + 1));
+                        sysDataGridViewMails_CellClick(sysDataGridViewMails, new DataGridViewCellEventArgs(sysDataGridViewMails.CurrentCell.ColumnIndex, sysDataGridViewMails.CurrentCell.RowIndex + 1));
                         break;
 
                     case "up":
-                        sysDataGridViewMails_CellClick(sysDataGridViewMails, new DataGridViewCellEventArgs(sysDataGridViewMails.CurrentCell.ColumnIndex - 1, sysDataGridViewMails.CurrentCell.RowIndex - 1));
+                        sysDataGridViewMails_CellClick(sysDataGridViewMails, new DataGridViewCellEventArgs(sysDataGridViewMails.CurrentCell.ColumnIndex, sysDataGridViewMails.CurrentCell.RowIndex - 1));
                         break;
 
                     case "check":
-                        if (bool.Parse(sysDataGridViewMails[0, sysDataGridViewMails.CurrentCell.RowIndex].Value.ToString()))
+                        if (!bool.Parse(sysDataGridViewMails[0, sysDataGridViewMails.CurrentCell.RowIndex].Value.ToString()))
                         {
-                            sysDataGridViewMails.m_dtCacheSource.Rows[sysDataGridViewMails.CurrentCell.RowIndex]["Select All"] = false;
+                            sysDataGridViewMails.m_dtCacheSource.Rows[sysDataGridViewMails.CurrentCell.RowIndex]["Select All"] = true;
 
 
                             if (sysDataGridViewMails.RowCount == sysDataGridViewMails.m_dtCacheSource.Select("[Select All] = true").Length)
@@ -256,9 +256,9 @@ namespace GalneVan.Widgets.BriroNex
                         }
                         else
                         {
-                            if (!bool.Parse(sysDataGridViewMails[0, sysDataGridViewMails.CurrentCell.RowIndex].Value.ToString()))
+                            if (bool.Parse(sysDataGridViewMails[0, sysDataGridViewMails.CurrentCell.RowIndex].Value.ToString()))
                             {
-                                sysDataGridViewMails.m_dtCacheSource.Rows[sysDataGridViewMails.CurrentCell.RowIndex]["Select All"] = true;
+                                sysDataGridViewMails.m_dtCacheSource.Rows[sysDataGridViewMails.CurrentCell.RowIndex]["Select All"] = false;
 
                                 if (sysDataGridViewMails.RowCount == sysDataGridViewMails.m_dtCacheSource.Select("[Select All] = false").Length)
                                 {
@@ -299,8 +299,7 @@ namespace GalneVan.Widgets.BriroNex
                         break;
 
                     default:
-                        base.ProcessCmdKey(ref msg, keyData);
-                        break;
+                        return base.ProcessCmdKey(ref msg, keyData);
 
                 }
             }
@@ -708,16 +707,17 @@ namespace GalneVan.Widgets.BriroNex
                     catch { }
                 }
 
-                if ((bool)(this.sysDataGridViewMails.m_dtCacheSource.Rows[e.RowIndex]["m_IsDeleted"]))
+                for (int l_intRow = e.RowIndex; l_intRow < e.RowIndex + e.RowCount; l_intRow++)
+                    if ((bool)(this.sysDataGridViewMails.m_dtCacheSource.Rows[l_intRow]["m_IsDeleted"]))
 
-                {
-                    foreach (DataGridViewCell cell in this.sysDataGridViewMails.Rows[e.RowIndex].Cells)
                     {
-                        cell.Style.ForeColor = Color.Red;
+                        foreach (DataGridViewCell cell in this.sysDataGridViewMails.Rows[l_intRow].Cells)
+                        {
+                            cell.Style.ForeColor = Color.Red;
+                        }
+
+
                     }
-
-
-                }
             }
             catch (Exception tExcp)
             {
@@ -739,7 +739,7 @@ namespace GalneVan.Widgets.BriroNex
                     int columnIndex = this.sysDataGridViewMails.HitTest(e.X, e.Y).ColumnIndex;
                     if (e.Button == MouseButtons.Right)
                     {
-                        sysDataGridViewMails.SelectedRows[0].Selected = false;
+                        sysDataGridViewMails.ClearSelection();
                         this.sysDataGridViewMails.Rows[rowIndex].Selected = true;
                         if (null != evt_RightClick)
                             evt_RightClick(this.sysDataGridViewMails["Tag", rowIndex].Value, rowIndex, columnIndex);
@@ -764,6 +764,8 @@ namespace GalneVan.Widgets.BriroNex
         {
             try
             {
+                if (this.sysDataGridViewMails.RowCount == 0)
+                    return;
                 object objTag = this.sysDataGridViewMails.Rows[0].Cells["Tag"].Value;
                 if (objTag != null)
                 {
@@ -818,7 +820,8 @@ namespace GalneVan.Widgets.BriroNex
 
             try
             {
-                DisposeMembers();
+                if (disposing)
+                    DisposeMembers();
             }
             catch (Exception tExcp)
             {

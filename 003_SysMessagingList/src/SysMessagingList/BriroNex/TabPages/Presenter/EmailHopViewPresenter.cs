@@ -166,7 +166,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                     string header = pMsgHeader.Substring(pMsgHeader.IndexOf(EmailHopViewPresenter.X_ORIGINATING_IP));
                     string[] Lines = getLines(header);
                     MatchCollection matches = GetIPAddress(Lines[0]);
-                    if (matches != null)
+                    if (matches != null && matches.Count > 0)
                     {
                         pOriginateEntry = new EmailHopDetails();
                         pOriginateEntry.SourceIP = matches[0].Value.ToString();
@@ -403,7 +403,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                                     if (string.IsNullOrEmpty(strSourceIp)) continue;
                                 }
 
-                                for (int pObIndex = 0; pObIndex < arrLines.Length; pObIndex++)
+                                for (int pObIndex = 0; pIndex + pObIndex < arrLines.Length; pObIndex++)
                                 {
                                     if (pObIndex > 0)
                                     {
@@ -447,7 +447,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                                     if (string.IsNullOrEmpty(strDestinationIp)) continue;
                                 }
 
-                                for (int pObIndex = 0; pObIndex < arrLines.Length; pObIndex++)
+                                for (int pObIndex = 0; pIndex + pObIndex < arrLines.Length; pObIndex++)
                                 {
                                     #region All Indexses
                                     if (pObIndex > 0)
@@ -466,7 +466,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                                         ipMatches = GetDestinaionDomain(pLowerLine);
                                         if (ipMatches.Count > 0)
                                         {
-                                            if (string.IsNullOrEmpty(DestinationDomainName)) DestinationDomainName = ipMatches[0].Value.Replace(BY, "");
+                                            if (string.IsNullOrEmpty(DestinationDomainName)) DestinationDomainName = ipMatches[0].Value.Substring(BY.Length).Trim();
                                         }
                                         else
                                         {
@@ -597,6 +597,10 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                         strIPLine = strIPLine.ToLower().Replace(RECIVED_BY2.ToLower(), "");
                     else if (strIPLine.ToLower().Contains(X_RECIVED_BY2.ToLower()))
                         strIPLine = strIPLine.ToLower().Replace(X_RECIVED_BY2.ToLower(), "");
+                    else if (strIPLine.ToLower().StartsWith(BY))
+                        strIPLine = strIPLine.Substring(BY.Length);
+                    else if (strIPLine.ToLower().StartsWith(FROM))
+                        strIPLine = strIPLine.Substring(FROM.Length);
 
                     strIPLine = strIPLine.Trim();
 

@@ -34,6 +34,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             catch (Exception ex)
             {
                 MainUserControl.LogError(CLASS_NAME, "ProcessHTMLBody", ex);
+                strHtmlBody = p_objAppointmentItem.HTMLBody;
             }
             finally
             {

@@ -202,22 +202,26 @@ namespace GalneVan.Widgets.BriroNex.ViewUserControls
             switch (rslt)
             {
                 case "down":
-                    sysDataGridViewJournals_CellClick(sysDataGridViewJournals,
-                        new DataGridViewCellEventArgs(sysDataGridViewJournals.CurrentCell.ColumnIndex + 1,
-                            sysDataGridViewJournals.CurrentCell.RowIndex + 1));
+                    if (null != sysDataGridViewJournals.CurrentCell)
+                        sysDataGridViewJournals_CellClick(sysDataGridViewJournals,
+                            new DataGridViewCellEventArgs(sysDataGridViewJournals.CurrentCell.ColumnIndex + 1,
+                                sysDataGridViewJournals.CurrentCell.RowIndex + 1));
                     break;
 
                 case "up":
-                    sysDataGridViewJournals_CellClick(sysDataGridViewJournals,
-                        new DataGridViewCellEventArgs(sysDataGridViewJournals.CurrentCell.ColumnIndex - 1,
-                            sysDataGridViewJournals.CurrentCell.RowIndex - 1));
+                    if (null != sysDataGridViewJournals.CurrentCell)
+                        sysDataGridViewJournals_CellClick(sysDataGridViewJournals,
+                            new DataGridViewCellEventArgs(sysDataGridViewJournals.CurrentCell.ColumnIndex - 1,
+                                sysDataGridViewJournals.CurrentCell.RowIndex - 1));
                     break;
 
                 case "check":
-                    
-                    if (true == Boolean.Parse(sysDataGridViewJournals[0, sysDataGridViewJournals.CurrentCell.RowIndex].Value.ToString()))
+                    if (null == sysDataGridViewJournals.CurrentCell || null == m_CkBox)
+                        break;
+
+                    if (false == Boolean.Parse(sysDataGridViewJournals[0, sysDataGridViewJournals.CurrentCell.RowIndex].Value.ToString()))
                     {
-                        sysDataGridViewJournals.m_dtCacheSource.Rows[sysDataGridViewJournals.CurrentCell.RowIndex]["Select All"] = false;
+                        sysDataGridViewJournals.m_dtCacheSource.Rows[sysDataGridViewJournals.CurrentCell.RowIndex]["Select All"] = true;
                         if (sysDataGridViewJournals.RowCount == sysDataGridViewJournals.m_dtCacheSource.Select("[Select All] = true").Length)
                         {
                             if (m_CkBox.CheckState == CheckState.Unchecked || m_CkBox.CheckState == CheckState.Indeterminate)
@@ -241,14 +245,15 @@ namespace GalneVan.Widgets.BriroNex.ViewUserControls
                     }
                     else
                     {
-                        sysDataGridViewJournals.m_dtCacheSource.Rows[sysDataGridViewJournals.CurrentCell.RowIndex]["Select All"] = true;
+                        sysDataGridViewJournals.m_dtCacheSource.Rows[sysDataGridViewJournals.CurrentCell.RowIndex]["Select All"] = false;
                         if (sysDataGridViewJournals.RowCount == sysDataGridViewJournals.m_dtCacheSource.Select("[Select All] = false").Length)
                         {
                             if (m_CkBox.CheckState == CheckState.Checked || m_CkBox.CheckState == CheckState.Indeterminate)
                             {
                                 ProcessChkedChange = false;
                                 m_CkBox.CheckState = CheckState.Unchecked;
-                                evt_TopCkBoxChecked(false);
+                                if (null != evt_TopCkBoxChecked)
+                                    evt_TopCkBoxChecked(false);
                             }
                         }
                         else
@@ -263,6 +268,8 @@ namespace GalneVan.Widgets.BriroNex.ViewUserControls
                     sysDataGridViewJournals.Refresh();
                     break;
                 case "checkall":
+                    if (null == m_CkBox)
+                        break;
                     if (m_CkBox.CheckState == CheckState.Indeterminate)
                         m_CkBox.CheckState = CheckState.Checked;
                     else if (m_CkBox.CheckState == CheckState.Checked)
@@ -274,8 +281,7 @@ namespace GalneVan.Widgets.BriroNex.ViewUserControls
                     sysDataGridViewJournals.DefaultCellStyle.SelectionForeColor = Color.Black;
                     break;
                 default:
-                    base.ProcessCmdKey(ref msg, keyData);
-                    break;
+                    return base.ProcessCmdKey(ref msg, keyData);
             }
             return false;
         }
@@ -535,13 +541,14 @@ namespace GalneVan.Widgets.BriroNex.ViewUserControls
                     sysDataGridViewJournals_CellClick(sender, t_CellEvent);
                 }
 
-                if ((bool)sysDataGridViewJournals.m_dtCacheSource.Rows[e.RowIndex]["m_IsDeleted"])
-                {
-                    foreach (DataGridViewCell t_CurrCell in sysDataGridViewJournals.Rows[e.RowIndex].Cells)
+                for (int l_intRow = e.RowIndex; l_intRow < e.RowIndex + e.RowCount; l_intRow++)
+                    if ((bool)sysDataGridViewJournals.m_dtCacheSource.Rows[l_intRow]["m_IsDeleted"])
                     {
-                        t_CurrCell.Style.ForeColor = Color.Red;
+                        foreach (DataGridViewCell t_CurrCell in sysDataGridViewJournals.Rows[l_intRow].Cells)
+                        {
+                            t_CurrCell.Style.ForeColor = Color.Red;
+                        }
                     }
-                }
             }
             catch (Exception ex)
             {
@@ -560,7 +567,7 @@ namespace GalneVan.Widgets.BriroNex.ViewUserControls
                 int t_ColIndex = sysDataGridViewJournals.HitTest(e.X, e.Y).ColumnIndex;
                 if (e.Button == MouseButtons.Right)
                 {
-                    sysDataGridViewJournals.SelectedRows[0].Selected = false;
+                    sysDataGridViewJournals.ClearSelection();
                     sysDataGridViewJournals.Rows[t_RowIndex].Selected = true;
                     if (null != evt_RightClick)
                         evt_RightClick(sysDataGridViewJournals["Tag", t_RowIndex].Value, t_RowIndex, t_ColIndex);
@@ -625,6 +632,8 @@ namespace GalneVan.Widgets.BriroNex.ViewUserControls
         {
             try
             {
+                if (0 == sysDataGridViewJournals.RowCount)
+                    return;
                 object journalObj = sysDataGridViewJournals.Rows[0].Cells["Tag"].Value;
 
                 if ((null != journalObj) && (null != eGetJournalObject))
@@ -673,7 +682,8 @@ namespace GalneVan.Widgets.BriroNex.ViewUserControls
 
             try
             {
-                DisposeMembers();
+                if (disposing)
+                    DisposeMembers();
             }
             catch (Exception ex)
             {

@@ -221,6 +221,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                     MainUserControl.LogError(CLASS_NAME, "GetOfficeComponentPath", ex);
                 }
 
+                if (key != null) key.Close();
                 key = Registry.LocalMachine;
                 if (string.IsNullOrEmpty(installedPath))
                 {
@@ -558,7 +559,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                     isEmbededFile = p_objAttachmentobj.IsEmbeded;
                     strFileName = "Attachment" + strFileExtention;
 
-                    if (p_objAttachmentobj.AsArray != null || strFileExtention.ToUpper() == ".eml" || isEmbededFile)
+                    if (p_objAttachmentobj.AsArray != null || strFileExtention.ToUpper() == ".EML" || isEmbededFile)
                     {
 
                         string f_strNewFilePath = String.Empty;
@@ -598,6 +599,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                                     {
                                         //log the file name... which is created...
                                         m_FileCreated(f_strNewFilePath);
+                                        return false;
                                     }
                                 }
                                 else
@@ -640,6 +642,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                         catch (Exception ex)
                         {
                             MainUserControl.LogError(CLASS_NAME, " WriteAttachmentArrayInFile", ex);
+                            return false;
                         }
                     }
                 }
@@ -652,6 +655,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             catch (Exception ex)
             {
                 MainUserControl.LogError(CLASS_NAME, " WriteAttachmentArrayInFile", ex);
+                return false;
             }
             return true;
         }

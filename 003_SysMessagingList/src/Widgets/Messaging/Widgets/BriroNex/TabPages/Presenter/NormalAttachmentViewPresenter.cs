@@ -224,6 +224,8 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                     SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, "GetOfficeComponentPath", ex);
                 }
 
+                if (rk != null)
+                    rk.Close();
                 rk = Registry.LocalMachine;
 
                 if (string.IsNullOrEmpty(PathString))
@@ -570,7 +572,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                         MessageClass.AddSupportedExtension();
                     }
                     tempName = "Attachment" + DMSFileExtn;
-                    if ((p_objAttachmentobj.AsArray != null) || (DMSFileExtn.ToUpper() == ".eml"))
+                    if ((p_objAttachmentobj.AsArray != null) || (DMSFileExtn.ToUpper() == ".EML"))
                     {
                         string newFilePath = string.Empty;
                         try
@@ -606,6 +608,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                                 catch (Exception ex)
                                 {
                                     m_FileCreated(newFilePath);
+                                    return false;
                                 }
                             }
                             else
@@ -643,6 +646,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                         catch (Exception ex)
                         {
                             SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, " WriteAttachmentArrayInFile", ex);
+                            return false;
                         }
                     }
                 }
@@ -654,6 +658,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             catch (Exception ex)
             {
                 SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, " WriteAttachmentArrayInFile", ex);
+                return false;
             }
 
             return true;
@@ -718,6 +723,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                             }
                             catch {
                                 m_FileCreated(newFilePath);
+                                return false;
                             }
                         }
                         else
@@ -755,6 +761,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                     catch (Exception ex)
                     {
                         SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, " WriteDocumentArrayInFile", ex);
+                        return false;
                     }
                 }
                 else
@@ -765,6 +772,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             catch (Exception ex)
             {
                 SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, " WriteDocumentArrayInFile", ex);
+                return false;
             }
 
             return true;
