@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -165,6 +168,7 @@ namespace SysMessaging.Tests
             Button l_objExport = Find<Button>(l_objView, "sysBtnExport");
             Assert.Equal(new[] { "Some Mailbox names are invalid." }, Alerts(l_objExport.PerformClick));
             Type(l_objGrid, 3, l_intBob, "Bob#1");
+            Type(l_objGrid, 2, l_intBob, "bob@contoso.test");
             Assert.Equal("Valid", l_objGrid[4, l_intBob].Tag);
             Assert.Empty(Alerts(l_objExport.PerformClick));
             Assert.False(l_objView.ExportCanceled);
@@ -179,14 +183,16 @@ namespace SysMessaging.Tests
             DataGridView l_objGrid = MappingGrid(l_objView);
             Assert.Equal("Office 365 Account Name", l_objGrid.Columns[2].Name);
             Type(l_objGrid, 2, 0, "carol@contoso.onmicrosoft.test");
-            Type(l_objGrid, 3, 0, "Carol#1");
-            Assert.Equal("Carol#1", l_objGrid[3, 0].Tag);
-            Assert.True(l_objGrid[2, 0].Style.Font.Underline);
+            Type(l_objGrid, 3, 0, "");
             Assert.Equal(new[] { "Please enter valid office 365 account credentials." }, Alerts(Find<Button>(l_objView, "sysBtnExport").PerformClick));
             Type(l_objGrid, 2, 1, "carol@contoso.onmicrosoft.test");
             Type(l_objGrid, 3, 1, "Carol#1");
+            Assert.Equal("Carol#1", l_objGrid[3, 1].Tag);
+            Assert.True(l_objGrid[2, 1].Style.Font.Underline);
             Assert.Empty(Alerts(Find<Button>(l_objView, "sysBtnExport").PerformClick));
             Assert.False(l_objView.ExportCanceled);
+            // the password goes back into its own row, not into the first row without one
+            Assert.Equal(new object[] { "", "Carol#1" }, Settings.GeneralSettings.m_dtMailboxInfo.Rows.Cast<DataRow>().Select(r => r["Account Password"]));
         }
 
         [Fact]
@@ -196,7 +202,7 @@ namespace SysMessaging.Tests
             ExchangeExportControl l_objExchange = Find<ExchangeExportControl>(l_objView, "ExchangeExportControl");
             string l_strCsv = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".csv");
             File.WriteAllLines(l_strCsv, new[] { "File Path,Source Mailbox,Destination Mailbox,Password",
-                "/data/source.pst,Alice,alice@contoso.test,Alice#1", "/data/source.pst,Bob,bob@contoso.test,wrong", "/data/source.pst,Carl,carl@contoso.test,x" });
+                "/data/source.pst,Alice,alice@contoso.test,Alice#1", "/data/source.pst,Bob,,bob@contoso.test", "/data/source.pst,Carl,carl@contoso.test,x", "/data/source.pst" });
             l_objExchange.rdoBtnCsv.Checked = true;
             l_objExchange.sysTxtCsvPath.Text = l_strCsv;
             Assert.True(Settings.GeneralSettings.m_strExchUseCSV);
@@ -205,14 +211,51 @@ namespace SysMessaging.Tests
             var l_lstForms = RunModal(Find<Button>(l_objView, "sysBtnNext").PerformClick, Answer(DialogResult.Yes), f => { });
             Assert.Contains("Some of the mailboxes from CSV are not found", ((GalneVan.Tools.SysAlertView)l_lstForms[0]).sysLblMessage.Text);
             DataGridView l_objGrid = MappingGrid(l_objView);
-            Assert.Equal(new[] { "Alice:alice@contoso.test:Valid", "Bob:bob@contoso.test:Invalid" }, l_objGrid.Rows.Cast<DataGridViewRow>()
+            Assert.Equal(new[] { "Alice:alice@contoso.test:Valid", "Bob::Invalid" }, l_objGrid.Rows.Cast<DataGridViewRow>()
                 .Select(r => r.Cells[1].Value + ":" + r.Cells[2].Value + ":" + r.Cells[4].Tag).OrderBy(s => s));
             Assert.Equal(new[] { "Some Mailbox names are invalid." }, Alerts(Find<Button>(l_objView, "sysBtnExport").PerformClick));
 
             Find<Button>(l_objView, "sysBtnBack").PerformClick();
             Assert.Empty(l_objView.Controls.Find("MailboxMappingGridControl", true));
             Assert.True(Find<Button>(l_objView, "sysBtnNext").Visible);
+
+            // with impersonation the mapping has no password column
+            l_objExchange.ctrlUserValidation.sysChkImpersonation.Checked = true;
+            Assert.Empty(Alerts(l_objExchange.ctrlUserValidation.sysBtnValidate.PerformClick));
+            RunModal(Find<Button>(l_objView, "sysBtnNext").PerformClick, Answer(DialogResult.Yes), f => { });
+            Settings.GeneralSettings.m_useImpersonationExch = false;
+            Assert.Equal(new[] { "Alice:alice@contoso.test:Valid", "Bob::Invalid" }, MappingGrid(l_objView).Rows.Cast<DataGridViewRow>()
+                .Select(r => r.Cells[1].Value + ":" + r.Cells[2].Value + ":" + r.Cells[3].Tag).OrderBy(s => s));
             l_objView.Close();
+        }
+
+        [Fact]
+        public void MappingGrid_FromTheCallersMailboxDictionaries_OneRowEach_ProgressClosedAfterCsvValidation()
+        {
+            ExportOptionView.ExpAs = Settings.ExportAs.EXCHANGE;
+            Settings.GeneralSettings.m_strSelectedExportType = "LIVE EXCHANGE";
+            Settings.GeneralSettings.m_strExchUseCSV = false;
+            Settings.GeneralSettings.m_useImpersonationExch = true;
+            Settings.GeneralSettings.m_objExchangeUserCredentials = NewCredentials(ADMIN, "Admin#1", ADMIN);
+            UserCredentials l_objAlice = new UserCredentials();
+            l_objAlice.UserName = "alice@contoso.test";
+            Dictionary<string, UserCredentials> l_dictDestinations = new Dictionary<string, UserCredentials> { { "Alice", l_objAlice } };
+            Dictionary<string, string> l_dictFiles = new Dictionary<string, string> { { "Alice", "/data/source.pst" } };
+            Dictionary<string, string> l_dictFolders = new Dictionary<string, string> { { "F1", "Alice" } };
+            new MailboxMappingGridControl(l_dictDestinations, l_dictFiles, l_dictFolders);
+            Settings.GeneralSettings.m_useImpersonationExch = false;
+            Assert.Equal(new object[] { "/data/source.pst", "Alice", "alice@contoso.test" }, Settings.GeneralSettings.m_dtMailboxInfo.Rows.Cast<DataRow>().Single().ItemArray.Take(3));
+
+            Settings.GeneralSettings.m_strExchUseCSV = true;
+            new MailboxMappingGridControl(l_dictDestinations, l_dictFiles, l_dictFolders);
+            Settings.GeneralSettings.m_strExchUseCSV = false;
+            Func<bool> l_objProgressOpen = () => Application.OpenForms.OfType<ExportModule.Forms.ProgressView>().Any(f => !f.IsDisposed);
+            for (int i = 0; i < 500 && (i < 50 || l_objProgressOpen()); i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            Assert.False(l_objProgressOpen());
         }
     }
 }

@@ -55,6 +55,14 @@ namespace SysMessaging.Tests
             Assert.Equal("Export Module - Export Options", Find<Label>(l_objView, "sysLblTitle").Text);
             Assert.Equal("&Cancel", Find<Button>(l_objView, "sysBtnCancle").Text);
             l_objView.Close();
+
+            // a calling program's constructor fills the window before it is shown; showing it adds nothing twice
+            ExportOptionView l_objMapping = new ExportOptionView((DataGridView)null);
+            l_objMapping.Show();
+            Application.DoEvents();
+            Assert.Equal(3, TypeGrid(l_objMapping).Columns.Count);
+            Assert.Equal(l_arrExpected.Count(t => t != "NSF" || IntPtr.Size == 4), TypeGrid(l_objMapping).Rows.Count);
+            l_objMapping.Close();
         }
 
         [Fact]
@@ -106,7 +114,12 @@ namespace SysMessaging.Tests
             l_objPath.Text = "/no/such/folder";
             Assert.Contains("Path does not exist", Alerts(l_objExport.PerformClick).Single());
             Assert.False(l_objView.IsDisposed);
-            l_objView.Close();
+
+            // PRINT has no destination
+            l_objPath.Text = "";
+            SelectType(l_objView, "PRINT");
+            Assert.Empty(Alerts(l_objExport.PerformClick));
+            Assert.False(l_objView.ExportCanceled);
         }
 
         [Fact]

@@ -246,6 +246,7 @@ namespace ExportModule {
         /// </summary>
         private void readSupportedExportTypesFromXml() {
             try {
+                m_dictExportTypes.Clear();
                 this.f_nodeList = m_xmlDoc.GetElementsByTagName(XMLDoc.m_strExportType);
                 if ((this.f_nodeList != null) && (this.f_nodeList.Count > 0)) {
                     foreach (XmlNode node in this.f_nodeList) {
@@ -273,7 +274,8 @@ namespace ExportModule {
                 FillListViewWithSupportedExportTypes();
                 LoadExportGridView(m_lstExportType);
             }
-            catch (Exception) {
+            catch (Exception ex) {
+                m_objLogFile.LogError("ExportOptionView", "init", ex);
             }
         }
 
@@ -906,12 +908,11 @@ namespace ExportModule {
         }
 
         private void txtbxDestinationPath_MouseHover(object sender, EventArgs e) {
-            if (txtBxToolTip == null) {
-                TextBox txt = (TextBox)sender;
+            if (txtBxToolTip == null)
                 txtBxToolTip = new ToolTip();
-                txtBxToolTip.Show(txt.Text, (IWin32Window)txt);
-                txt = null;
-            }
+            TextBox txt = (TextBox)sender;
+            txtBxToolTip.Show(txt.Text, (IWin32Window)txt);
+            txt = null;
         }
         private void getMailboxNamesOfSelectedFolders(TreeNode p_TreeNode) {
             NodeInfo objNodeInfo = null;
@@ -982,13 +983,13 @@ namespace ExportModule {
                 while (!objSReader.EndOfStream) {
                     mailboxCounter++;
                     char[] whiteSpace = new char[] { ',' };
-                    strFields = objSReader.ReadLine().Split(whiteSpace, StringSplitOptions.RemoveEmptyEntries);
+                    strFields = objSReader.ReadLine().Split(whiteSpace);
                     if (mailboxCounter == 1) {
                         // Neglect the headers from the CSV File
                     }
                     else {
-                        if (strFields.Length == 0) {
-                            break;
+                        if (strFields.Length < 3) {
+                            continue;
                         }
                         else { //Validate the Mailbox Name from the CSV with that of the Mailbox Name from the Scanned files
                             if (ValidateMailboxNameFromCSVFile(strFields[1])) {
@@ -1043,6 +1044,8 @@ namespace ExportModule {
 
         private void sysBtnAdvSettings_Click(object sender, EventArgs e) {
             try {
+                if (m_objExportSettings != null)
+                    m_objExportSettings.Dispose();
                 m_objExportSettings = new ExportSettings(false, Settings.GeneralSettings.m_strSelectedExportType);
                 m_objExportSettings.GetSelectedTab(Settings.GeneralSettings.m_strSelectedExportType);
                 m_objExportSettings.ShowDialog();
@@ -1102,7 +1105,7 @@ namespace ExportModule {
             bool result = false;
             string rndFolder = null;
             try {
-                Guid objGuid = new Guid();
+                Guid objGuid = Guid.NewGuid();
                 rndFolder = objGuid.ToString();
                 System.IO.Directory.CreateDirectory(Path.Combine(path, rndFolder));
                 System.IO.Directory.Delete(Path.Combine(path, rndFolder));
@@ -1149,7 +1152,7 @@ namespace ExportModule {
             try {
                 try {
                     Regex objRx = new Regex(@"^(([a-zA-Z]\:)|(\\))(\\{1}|((\\{1})[^\\]([^/:*?<>""|]*))+)$");
-                    if (!ExpAs.Equals(ExportAs.Office365) && !ExpAs.Equals(ExportAs.EXCHANGE))
+                    if (!ExpAs.Equals(ExportAs.Office365) && !ExpAs.Equals(ExportAs.EXCHANGE) && !ExpAs.Equals(ExportAs.PRINT))
                     {
                         if (!objRx.IsMatch(this.txtbxDestinationPath.Text) && !(Path.DirectorySeparatorChar == '/' && this.txtbxDestinationPath.Text.StartsWith("/")))
                         {
@@ -1183,11 +1186,11 @@ namespace ExportModule {
                         SysUtil.ShowAlert("", Constant.m_Product, "Please select destination folder.", Choice.OK, IconType.Information);
                         return;
                     }
-                    else if (!Directory.Exists(this.txtbxDestinationPath.Text) && ExpAs != ExportAs.Office365) {
+                    else if (!Directory.Exists(this.txtbxDestinationPath.Text) && ExpAs != ExportAs.Office365 && ExpAs != ExportAs.PRINT) {
                         SysUtil.ShowAlert("", Constant.m_Product, "\"" + this.txtbxDestinationPath.Text + "\"\n Path does not exist. \n Please check the path and try again.", Choice.OK, IconType.Information);
                         return;
                     }
-                    else if (!HasWritePermissionOnDir(this.txtbxDestinationPath.Text)) {
+                    else if (ExpAs != ExportAs.PRINT && !HasWritePermissionOnDir(this.txtbxDestinationPath.Text)) {
                         SysUtil.ShowAlert("", Constant.m_Product, "Access Denied on selected destination.", Choice.OK, IconType.Information);
                         return;
                     }
@@ -1239,7 +1242,7 @@ namespace ExportModule {
                             {
                                 if (!string.IsNullOrEmpty(r.Cells[3].Tag.ToString()))
                                 {
-                                    ctrlMailboxMapping.sysDataGridMailbox.Rows[rowCount].Cells[3].Value = r.Cells[3].Tag;
+                                    r.Cells[3].Value = r.Cells[3].Tag;
                                     rowCount += 1;
                                 }
                             }
@@ -1277,7 +1280,7 @@ namespace ExportModule {
                             {
                                 if (!String.IsNullOrEmpty(r.Cells[3].Tag.ToString()))
                                 {
-                                    ctrlMailboxMapping.sysDataGridMailbox.Rows[rowCount].Cells[3].Value = r.Cells[3].Tag;
+                                    r.Cells[3].Value = r.Cells[3].Tag;
                                     rowCount += 1;
                                 }
                                 else
@@ -1589,7 +1592,8 @@ namespace ExportModule {
         }
 
         private void ExportOptionView_Load(object sender, EventArgs e) {
-            init();
+            if (sysDataGridViewExportOptionHolder.Columns.Count == 0)
+                init();
         }
 
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {

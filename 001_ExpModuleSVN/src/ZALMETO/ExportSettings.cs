@@ -118,7 +118,7 @@ namespace ExportModule
         private void sysBtnOk_Click(object sender, EventArgs e)
         {
             DateFilterControl l_objDateFilter;
-            if (sysTabExportTypes.SelectedTab != null && m_dictDateFilters.TryGetValue(sysTabExportTypes.SelectedTab.Name, out l_objDateFilter)
+            if (m_dictDateFilters.TryGetValue(ExportOptionView.ExpAs.ToString(), out l_objDateFilter)
                 && l_objDateFilter.sysCheckBoxDateFilter.Checked && l_objDateFilter.m_bInvalidSettings)
             {
                 SysUtil.ShowAlert("", Constant.m_Product, "Please select a valid date range.", Choice.OK, IconType.Information);

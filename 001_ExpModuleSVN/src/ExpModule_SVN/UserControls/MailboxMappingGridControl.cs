@@ -36,7 +36,7 @@ namespace ExportModule.UserControls
         private UserValidationControlPresenter f_objUserValidationControlPresenter;
         private AutoResetEvent m_objResetEvent;
         private BackgroundWorker ValidateBakGrndWorkr;
-        private ProgressView progress;
+        private volatile ProgressView progress;
         private Dictionary<string, string> m_dictMailboxToExchMailbox;
         private Dictionary<string, string> m_dictMailboxNames_FilePath;
         private Dictionary<string, string> m_dictFolderID_MailBoxName;
@@ -136,7 +136,8 @@ namespace ExportModule.UserControls
             }
             else
             {
-                AddRowToDataGridView();
+                foreach (string l_strMailboxName in m_dictSorMailboxDestMailbox.Keys)
+                    AddRowToDataGridView(l_strMailboxName);
                 sysDataGridMailbox.ReadOnly = false;
             }
         }
@@ -249,6 +250,8 @@ namespace ExportModule.UserControls
         }
         private void CloseProgressWindow()
         {
+            while (null == progress || !progress.Visible)
+                Thread.Sleep(10);
             progress.Invoke((MethodInvoker)(() =>
             {
                 if (!(null == progress))
@@ -317,11 +320,11 @@ namespace ExportModule.UserControls
                     dRow[2] = l_strMailBoxName;
                     if (f_bIsValidMailbox)
                     {
-                        dRow[3] = Resources.valid;
+                        dRow["Validate"] = Resources.valid;
                     }
                     else
                     {
-                        dRow[3] = Resources.Invalid;
+                        dRow["Validate"] = Resources.Invalid;
                     }
 
                     Settings.GeneralSettings.m_dtMailboxInfo.Rows.Add(dRow);
@@ -331,7 +334,7 @@ namespace ExportModule.UserControls
                 {
                     sysDataGridMailbox.Invoke(new m_AddRowToDataGridView(AddRowToDataGridView), l_strMailBoxName);
                 }
-                sysDataGridMailbox_CellEndEdit(sysDataGridMailbox, new DataGridViewCellEventArgs(2, 0));
+                sysDataGridMailbox_CellEndEdit(sysDataGridMailbox, new DataGridViewCellEventArgs(2, Settings.GeneralSettings.m_dtMailboxInfo.Rows.Count - 1));
             }
             catch (System.Exception ex)
             {
@@ -370,7 +373,8 @@ namespace ExportModule.UserControls
                             {
                                 l_strMailBoxName = userCreds.UserName;
                                 dRow[2] = l_strMailBoxName;
-                                dRow[3] = userCreds.UserPass;
+                                if (Settings.GeneralSettings.m_dtMailboxInfo.Columns.Contains("Account Password"))
+                                    dRow["Account Password"] = userCreds.UserPass;
                             }
                         }
                         else
@@ -465,6 +469,7 @@ namespace ExportModule.UserControls
             }
             catch (System.Exception ex)
             {
+                m_objLogFile.LogDebug("MailboxMappingGridControl", " validateMailbox", ex);
             }
             return l_objParam.m_blResult;
         }
@@ -859,7 +864,7 @@ namespace ExportModule.UserControls
                             l_strExchMailboxName = ((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString().Trim();
                             ((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value = ((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString().Trim();
                         }
-                        else
+                        else if (e.ColumnIndex == 3 || ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag == null)
                         {
                             ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value;
                             l_strPasswd = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString();
@@ -1003,7 +1008,7 @@ namespace ExportModule.UserControls
                             ((DataGridView)sysDataGridMailbox)[4, e.RowIndex].Value = Resources.loading1;
                             if (!string.IsNullOrEmpty(strPassword))
                                 f_bIsValidMailbox = validateMailbox(((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString(), strExportAs, userCredentials);
-                            if (!(Settings.GeneralSettings.m_useImpersonationExch))
+                            if (!(Settings.GeneralSettings.m_UseImpersonationO365))
                             {
                                 if (ExportOptionView.ExpAs == Settings.ExportAs.EXCHANGE)
                                 {

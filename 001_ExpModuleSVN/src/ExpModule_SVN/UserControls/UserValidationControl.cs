@@ -70,6 +70,7 @@ namespace ExportModule
             ValidateUserParam l_objParam = new ValidateUserParam();
             ThreadPool.QueueUserWorkItem(new WaitCallback(new UserValidationControlPresenter(l_objCredentials, m_enumExportAs).ValidateUser), l_objParam);
             l_objParam.m_objDone.WaitOne();
+            l_objParam.m_objDone.Close();
 
             ExchangeUserCredentials l_objValidCredentials = l_objParam.m_blResult ? l_objCredentials : null;
             if (l_bExchange)
