@@ -88,14 +88,15 @@ namespace GalneVan.Tools.SysDataGridView
         }
 
         /// <summary>
-        /// A click on a check box cell of a read-only virtual grid flips the value in the table
+        /// A click on a check box cell of a read-only virtual grid flips the value in the table (an unset value counts as unchecked)
         /// </summary>
         protected override void OnCellClick(DataGridViewCellEventArgs e)
         {
             if (VirtualMode && HasCacheCell(e.ColumnIndex, e.RowIndex) && Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)
             {
                 DataRow l_objRow = m_dtCacheSource.Rows[e.RowIndex];
-                l_objRow[Columns[e.ColumnIndex].Name] = l_objRow[Columns[e.ColumnIndex].Name] == DBNull.Value || !Convert.ToBoolean(l_objRow[Columns[e.ColumnIndex].Name]);
+                string l_strColumn = Columns[e.ColumnIndex].Name;
+                l_objRow[l_strColumn] = l_objRow.IsNull(l_strColumn) || !Convert.ToBoolean(l_objRow[l_strColumn]);
                 InvalidateCell(e.ColumnIndex, e.RowIndex);
             }
             base.OnCellClick(e);
