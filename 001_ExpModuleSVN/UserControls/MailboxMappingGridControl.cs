@@ -411,8 +411,8 @@ namespace ExportModule.UserControls
                         else
                             if (ExportOptionView.ExpAs == Settings.ExportAs.EXCHANGE && (Settings.GeneralSettings.m_strExchUseCSV))
                             {
-                                ((DataGridView)sysDataGridMailbox).CurrentCell = ((DataGridView)sysDataGridMailbox)[2, rowCount];
-                                sysDataGridMailbox_CellEndEdit(sysDataGridMailbox, new DataGridViewCellEventArgs(((DataGridView)sysDataGridMailbox).Columns[2].Index, rowCount));
+                                sysDataGridMailbox.CurrentCell = sysDataGridMailbox[2, rowCount];
+                                sysDataGridMailbox_CellEndEdit(sysDataGridMailbox, new DataGridViewCellEventArgs(sysDataGridMailbox.Columns[2].Index, rowCount));
                                 rowCount++;
                             }
                     }
@@ -559,9 +559,9 @@ namespace ExportModule.UserControls
             {
                 sysDataGridMailbox.Enabled = false;
 
-                if (((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Tag != null)
-                    ((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Value =
-                        ((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Tag;
+                if (sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Tag != null)
+                    sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Value =
+                        sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Tag;
                 if (!sysDataGridMailbox.Enabled)
                     sysDataGridMailbox.Enabled = true;
             }
@@ -575,7 +575,7 @@ namespace ExportModule.UserControls
         {
             try
             {
-                int intColumnIndex = ((DataGridView)sysDataGridMailbox).CurrentCell.ColumnIndex;
+                int intColumnIndex = sysDataGridMailbox.CurrentCell.ColumnIndex;
                 if (intColumnIndex == 3)
                 {
                     if (ExportOptionView.ExpAs == Settings.ExportAs.Office365 && (!Settings.GeneralSettings.m_UseImpersonationO365))
@@ -647,15 +647,15 @@ namespace ExportModule.UserControls
                 if (ExportOptionView.ExpAs == Settings.ExportAs.EXCHANGE)
                 {
                     if (Settings.GeneralSettings.m_useImpersonationExch)
-                        l_strExchMailboxName = ((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString();
+                        l_strExchMailboxName = sysDataGridMailbox[2, e.RowIndex].Value.ToString();
                     else
                     {
-                        ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value;
-                        l_strPasswd = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString();
+                        sysDataGridMailbox[3, e.RowIndex].Tag = sysDataGridMailbox[3, e.RowIndex].Value;
+                        l_strPasswd = sysDataGridMailbox[3, e.RowIndex].Tag.ToString();
                     }
                     try
                     {
-                        if (!string.IsNullOrEmpty(((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString()))
+                        if (!string.IsNullOrEmpty(sysDataGridMailbox[3, e.RowIndex].Tag.ToString()))
                         {
                         }
                     }
@@ -668,13 +668,13 @@ namespace ExportModule.UserControls
                         try
                         {
                             if (string.IsNullOrEmpty(l_strPasswd))
-                                l_strPasswd = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString();
+                                l_strPasswd = sysDataGridMailbox[3, e.RowIndex].Tag.ToString();
                             m_objExchUserCredentials = new ExchangeUserCredentials();
-                            string l_sorMailboxName = ((DataGridView)sysDataGridMailbox)[1, e.RowIndex].Value.ToString();
-                            if (!string.IsNullOrEmpty(((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString())
-                                    && !((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString().Contains("<Enter"))
+                            string l_sorMailboxName = sysDataGridMailbox[1, e.RowIndex].Value.ToString();
+                            if (!string.IsNullOrEmpty(sysDataGridMailbox[2, e.RowIndex].Value.ToString())
+                                    && !sysDataGridMailbox[2, e.RowIndex].Value.ToString().Contains("<Enter"))
                             {
-                                m_objExchUserCredentials.UserAdmin = new Credentials(((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString(), l_strPasswd);
+                                m_objExchUserCredentials.UserAdmin = new Credentials(sysDataGridMailbox[2, e.RowIndex].Value.ToString(), l_strPasswd);
 
                                 m_objExchUserCredentials.ExchangeServerIP = m_strServerIP;
                                 m_objExchUserCredentials.ExchangeActDirIP = m_strActivDirIP;
@@ -702,30 +702,30 @@ namespace ExportModule.UserControls
                     if (Settings.GeneralSettings.m_UseImpersonationO365)
                     {
                         if (e.ColumnIndex == 2)
-                            l_strExchMailboxName = ((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Value.ToString();
+                            l_strExchMailboxName = sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Value.ToString();
                     }
                     else
                     {
                         if (e.ColumnIndex == 2)
-                            l_strExchMailboxName = ((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString();
+                            l_strExchMailboxName = sysDataGridMailbox[2, e.RowIndex].Value.ToString();
                         else
                         {
-                            ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value;
-                            l_strPasswd = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString();
+                            sysDataGridMailbox[3, e.RowIndex].Tag = sysDataGridMailbox[3, e.RowIndex].Value;
+                            l_strPasswd = sysDataGridMailbox[3, e.RowIndex].Tag.ToString();
                         }
 
                         if ((m_objO365UserCredentials == null && !string.IsNullOrEmpty(l_strPasswd))
-                                || !string.IsNullOrEmpty(((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString()))
+                                || !string.IsNullOrEmpty(sysDataGridMailbox[3, e.RowIndex].Tag.ToString()))
                         {
                             if (string.IsNullOrEmpty(l_strPasswd))
-                                l_strPasswd = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString();
+                                l_strPasswd = sysDataGridMailbox[3, e.RowIndex].Tag.ToString();
 
                             m_objO365UserCredentials = new ExchangeUserCredentials();
-                            string l_sorMailboxName = ((DataGridView)sysDataGridMailbox)[1, e.RowIndex].Value.ToString();
-                            if (!string.IsNullOrEmpty(((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString())
-                                    && !((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString().Contains("<Enter"))
+                            string l_sorMailboxName = sysDataGridMailbox[1, e.RowIndex].Value.ToString();
+                            if (!string.IsNullOrEmpty(sysDataGridMailbox[2, e.RowIndex].Value.ToString())
+                                    && !sysDataGridMailbox[2, e.RowIndex].Value.ToString().Contains("<Enter"))
                             {
-                                m_objO365UserCredentials.UserAdmin = new Credentials(((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString(), l_strPasswd);
+                                m_objO365UserCredentials.UserAdmin = new Credentials(sysDataGridMailbox[2, e.RowIndex].Value.ToString(), l_strPasswd);
 
                                 if (!Settings.GeneralSettings.m_dictMbName_O365Object.ContainsKey(l_sorMailboxName))
                                     Settings.GeneralSettings.m_dictMbName_O365Object.Add(l_sorMailboxName, m_objO365UserCredentials);
@@ -753,16 +753,16 @@ namespace ExportModule.UserControls
                     {
                             ExchangeUserCredentials userCredentials = null;
                             Object exchangeCredentials = null;
-                            Settings.GeneralSettings.m_dictMbName_O365Object.TryGetValue(((DataGridView)sysDataGridMailbox)[1, e.RowIndex].Value.ToString(), out exchangeCredentials);
+                            Settings.GeneralSettings.m_dictMbName_O365Object.TryGetValue(sysDataGridMailbox[1, e.RowIndex].Value.ToString(), out exchangeCredentials);
                             if (null != exchangeCredentials)
                             {
                                 userCredentials = (ExchangeUserCredentials)exchangeCredentials;
                                 f_bIsValidMailbox = false;
-                                var strPassword = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString();
-                                ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value = new string('●', ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value.ToString().Length);
-                                ((DataGridView)sysDataGridMailbox)[4, e.RowIndex].Value = Resources.loading1;
+                                var strPassword = sysDataGridMailbox[3, e.RowIndex].Tag.ToString();
+                                sysDataGridMailbox[3, e.RowIndex].Value = new string('●', sysDataGridMailbox[3, e.RowIndex].Value.ToString().Length);
+                                sysDataGridMailbox[4, e.RowIndex].Value = Resources.loading1;
                                 if (!string.IsNullOrEmpty(strPassword))
-                                    f_bIsValidMailbox = validateMailbox(((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString(), strExportAs,userCredentials);
+                                    f_bIsValidMailbox = validateMailbox(sysDataGridMailbox[2, e.RowIndex].Value.ToString(), strExportAs,userCredentials);
                                 if (!(Settings.GeneralSettings.m_useImpersonationExch))
                                 {
                                     if (ExportOptionView.ExpAs == Settings.ExportAs.EXCHANGE)
@@ -788,18 +788,18 @@ namespace ExportModule.UserControls
                         {
                             ExchangeUserCredentials userCredentials = null;
                             Object exchangeCredentials = null;
-                            Settings.GeneralSettings.m_dictMbName_O365Object.TryGetValue(((DataGridView)sysDataGridMailbox)[1, e.RowIndex].Value.ToString(), out exchangeCredentials);
+                            Settings.GeneralSettings.m_dictMbName_O365Object.TryGetValue(sysDataGridMailbox[1, e.RowIndex].Value.ToString(), out exchangeCredentials);
 
                             if (null != exchangeCredentials)
                             {
                                 userCredentials = (ExchangeUserCredentials)exchangeCredentials;
                                 f_bIsValidMailbox = false;
                                 string strPassword = null;
-                                strPassword = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString();
-                                ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value = new string('●', ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value.ToString().Length);
-                                ((DataGridView)sysDataGridMailbox)[4, e.RowIndex].Value = Resources.loading1;
+                                strPassword = sysDataGridMailbox[3, e.RowIndex].Tag.ToString();
+                                sysDataGridMailbox[3, e.RowIndex].Value = new string('●', sysDataGridMailbox[3, e.RowIndex].Value.ToString().Length);
+                                sysDataGridMailbox[4, e.RowIndex].Value = Resources.loading1;
                                 if (!string.IsNullOrEmpty(strPassword))
-                                    f_bIsValidMailbox = validateMailbox(((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString(), strExportAs, userCredentials);
+                                    f_bIsValidMailbox = validateMailbox(sysDataGridMailbox[2, e.RowIndex].Value.ToString(), strExportAs, userCredentials);
                                 if (!(Settings.GeneralSettings.m_useImpersonationExch))
                                 {
                                     if (ExportOptionView.ExpAs == Settings.ExportAs.EXCHANGE)
@@ -861,24 +861,24 @@ namespace ExportModule.UserControls
                     {
                         if (Settings.GeneralSettings.m_useImpersonationExch)
                         {
-                            l_strExchMailboxName = ((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString().Trim();
-                            ((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value = ((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString().Trim();
+                            l_strExchMailboxName = sysDataGridMailbox[2, e.RowIndex].Value.ToString().Trim();
+                            sysDataGridMailbox[2, e.RowIndex].Value = sysDataGridMailbox[2, e.RowIndex].Value.ToString().Trim();
                         }
-                        else if (e.ColumnIndex == 3 || ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag == null)
+                        else if (e.ColumnIndex == 3 || sysDataGridMailbox[3, e.RowIndex].Tag == null)
                         {
-                            ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value;
-                            l_strPasswd = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString();
+                            sysDataGridMailbox[3, e.RowIndex].Tag = sysDataGridMailbox[3, e.RowIndex].Value;
+                            l_strPasswd = sysDataGridMailbox[3, e.RowIndex].Tag.ToString();
                         }
                         if (m_objExchUserCredentials == null || !string.IsNullOrEmpty(l_strPasswd))
                         {
                             if (string.IsNullOrEmpty(l_strPasswd))
-                                l_strPasswd = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString();
+                                l_strPasswd = sysDataGridMailbox[3, e.RowIndex].Tag.ToString();
                             m_objExchUserCredentials = new ExchangeUserCredentials();
-                            string l_sorMailboxName = ((DataGridView)sysDataGridMailbox)[1, e.RowIndex].Value.ToString();
-                            if (!string.IsNullOrEmpty(((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString())
-                                    && !((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString().Contains("<Enter"))
+                            string l_sorMailboxName = sysDataGridMailbox[1, e.RowIndex].Value.ToString();
+                            if (!string.IsNullOrEmpty(sysDataGridMailbox[2, e.RowIndex].Value.ToString())
+                                    && !sysDataGridMailbox[2, e.RowIndex].Value.ToString().Contains("<Enter"))
                             {
-                                m_objExchUserCredentials.UserAdmin = new Credentials(((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString(), l_strPasswd);
+                                m_objExchUserCredentials.UserAdmin = new Credentials(sysDataGridMailbox[2, e.RowIndex].Value.ToString(), l_strPasswd);
 
                                 m_objExchUserCredentials.ExchangeServerIP = m_strServerIP;
                                 m_objExchUserCredentials.ExchangeActDirIP = m_strActivDirIP;
@@ -907,29 +907,29 @@ namespace ExportModule.UserControls
                     {
                         if (Settings.GeneralSettings.m_UseImpersonationO365)
                         {
-                            l_strExchMailboxName = ((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString();
+                            l_strExchMailboxName = sysDataGridMailbox[2, e.RowIndex].Value.ToString();
                         }
                         else
                         {
                             if (e.ColumnIndex == 2)
-                                l_strExchMailboxName = ((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString();
+                                l_strExchMailboxName = sysDataGridMailbox[2, e.RowIndex].Value.ToString();
                             else
                             {
-                                ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value;
-                                l_strPasswd = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString();
+                                sysDataGridMailbox[3, e.RowIndex].Tag = sysDataGridMailbox[3, e.RowIndex].Value;
+                                l_strPasswd = sysDataGridMailbox[3, e.RowIndex].Tag.ToString();
                             }
                             if ((m_objO365UserCredentials == null && !string.IsNullOrEmpty(l_strPasswd))
-                                || ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag != null && !string.IsNullOrEmpty(((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString()))
+                                || sysDataGridMailbox[3, e.RowIndex].Tag != null && !string.IsNullOrEmpty(sysDataGridMailbox[3, e.RowIndex].Tag.ToString()))
                             {
                                 if (string.IsNullOrEmpty(l_strPasswd))
-                                    l_strPasswd = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString();
+                                    l_strPasswd = sysDataGridMailbox[3, e.RowIndex].Tag.ToString();
 
                                 m_objO365UserCredentials = new ExchangeUserCredentials();
-                                string l_sorMailboxName = ((DataGridView)sysDataGridMailbox)[1, e.RowIndex].Value.ToString();
-                                if (!string.IsNullOrEmpty(((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString())
-                                        && !((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString().Contains("<Enter"))
+                                string l_sorMailboxName = sysDataGridMailbox[1, e.RowIndex].Value.ToString();
+                                if (!string.IsNullOrEmpty(sysDataGridMailbox[2, e.RowIndex].Value.ToString())
+                                        && !sysDataGridMailbox[2, e.RowIndex].Value.ToString().Contains("<Enter"))
                                 {
-                                    m_objO365UserCredentials.UserAdmin = new Credentials(((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString(), l_strPasswd);
+                                    m_objO365UserCredentials.UserAdmin = new Credentials(sysDataGridMailbox[2, e.RowIndex].Value.ToString(), l_strPasswd);
 
                                     if (!Settings.GeneralSettings.m_dictMbName_O365Object.ContainsKey(l_sorMailboxName))
                                         Settings.GeneralSettings.m_dictMbName_O365Object.Add(l_sorMailboxName, m_objO365UserCredentials);
@@ -955,7 +955,7 @@ namespace ExportModule.UserControls
                     if (Settings.GeneralSettings.m_useImpersonationExch)
                     {
                         f_bIsValidMailbox = false;
-                        ((DataGridView)sysDataGridMailbox).Enabled = false;
+                        sysDataGridMailbox.Enabled = false;
                         f_bIsValidMailbox = validateMailbox(l_strExchMailboxName, strExportAs, e.RowIndex);
                     }
                     else
@@ -963,16 +963,16 @@ namespace ExportModule.UserControls
                         {
                             ExchangeUserCredentials userCredentials = null;
                             Object exchangeCredentials = null;
-                            Settings.GeneralSettings.m_dictMbName_O365Object.TryGetValue(((DataGridView)sysDataGridMailbox)[1, e.RowIndex].Value.ToString(), out exchangeCredentials);
+                            Settings.GeneralSettings.m_dictMbName_O365Object.TryGetValue(sysDataGridMailbox[1, e.RowIndex].Value.ToString(), out exchangeCredentials);
                             if (null != exchangeCredentials)
                             {
                                 userCredentials = (ExchangeUserCredentials)exchangeCredentials;
                                 f_bIsValidMailbox = false;
-                                var strPassword = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString();
-                                ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value = new string('●', ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value.ToString().Length);
-                                ((DataGridView)sysDataGridMailbox)[4, e.RowIndex].Value = Resources.loading1;
+                                var strPassword = sysDataGridMailbox[3, e.RowIndex].Tag.ToString();
+                                sysDataGridMailbox[3, e.RowIndex].Value = new string('●', sysDataGridMailbox[3, e.RowIndex].Value.ToString().Length);
+                                sysDataGridMailbox[4, e.RowIndex].Value = Resources.loading1;
                                 if (!string.IsNullOrEmpty(strPassword))
-                                    f_bIsValidMailbox = validateMailbox(((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString(), strExportAs, userCredentials);
+                                    f_bIsValidMailbox = validateMailbox(sysDataGridMailbox[2, e.RowIndex].Value.ToString(), strExportAs, userCredentials);
                                 if (!(Settings.GeneralSettings.m_useImpersonationExch))
                                 {
                                     if (ExportOptionView.ExpAs == Settings.ExportAs.EXCHANGE)
@@ -997,17 +997,17 @@ namespace ExportModule.UserControls
                     {
                         ExchangeUserCredentials userCredentials = null;
                         Object exchangeCredentials = null;
-                        Settings.GeneralSettings.m_dictMbName_O365Object.TryGetValue(((DataGridView)sysDataGridMailbox)[1, e.RowIndex].Value.ToString(), out exchangeCredentials);
+                        Settings.GeneralSettings.m_dictMbName_O365Object.TryGetValue(sysDataGridMailbox[1, e.RowIndex].Value.ToString(), out exchangeCredentials);
                         if (null != exchangeCredentials)
                         {
                             userCredentials = (ExchangeUserCredentials)exchangeCredentials;
                             f_bIsValidMailbox = false;
                             string strPassword = null;
-                            strPassword = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString();
-                            ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value = new string('●', ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value.ToString().Length);
-                            ((DataGridView)sysDataGridMailbox)[4, e.RowIndex].Value = Resources.loading1;
+                            strPassword = sysDataGridMailbox[3, e.RowIndex].Tag.ToString();
+                            sysDataGridMailbox[3, e.RowIndex].Value = new string('●', sysDataGridMailbox[3, e.RowIndex].Value.ToString().Length);
+                            sysDataGridMailbox[4, e.RowIndex].Value = Resources.loading1;
                             if (!string.IsNullOrEmpty(strPassword))
-                                f_bIsValidMailbox = validateMailbox(((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Value.ToString(), strExportAs, userCredentials);
+                                f_bIsValidMailbox = validateMailbox(sysDataGridMailbox[2, e.RowIndex].Value.ToString(), strExportAs, userCredentials);
                             if (!(Settings.GeneralSettings.m_UseImpersonationO365))
                             {
                                 if (ExportOptionView.ExpAs == Settings.ExportAs.EXCHANGE)
@@ -1055,24 +1055,24 @@ namespace ExportModule.UserControls
                                 {
                                     if (Settings.GeneralSettings.m_useImpersonationExch)
                                     {
-                                        if (((DataGridView)sysDataGridMailbox).Columns[e.ColumnIndex].Name == "Validate")
+                                        if (sysDataGridMailbox.Columns[e.ColumnIndex].Name == "Validate")
                                         {
-                                            ((DataGridView)sysDataGridMailbox)[e.ColumnIndex - 1, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
-                                            ((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Value = Resources.valid;
-                                            ((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Tag = "Valid";
+                                            sysDataGridMailbox[e.ColumnIndex - 1, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
+                                            sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Value = Resources.valid;
+                                            sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Tag = "Valid";
                                         }
                                         else
                                         {
-                                            ((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
-                                            ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value = Resources.valid;
-                                            ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag = "Valid";
+                                            sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
+                                            sysDataGridMailbox[3, e.RowIndex].Value = Resources.valid;
+                                            sysDataGridMailbox[3, e.RowIndex].Tag = "Valid";
                                         }
                                     }
                                     else
                                     {
-                                        ((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
-                                        ((DataGridView)sysDataGridMailbox)[e.ColumnIndex + 1, e.RowIndex].Value = Resources.valid;
-                                        ((DataGridView)sysDataGridMailbox)[e.ColumnIndex + 1, e.RowIndex].Tag = "Valid";
+                                        sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
+                                        sysDataGridMailbox[e.ColumnIndex + 1, e.RowIndex].Value = Resources.valid;
+                                        sysDataGridMailbox[e.ColumnIndex + 1, e.RowIndex].Tag = "Valid";
                                     }
                                 }
                                 catch (System.Exception ex)
@@ -1086,29 +1086,29 @@ namespace ExportModule.UserControls
                                 {
                                     if (Settings.GeneralSettings.m_useImpersonationExch)
                                     {
-                                        if (((DataGridView)sysDataGridMailbox).Columns[e.ColumnIndex].Name == "Validate")
+                                        if (sysDataGridMailbox.Columns[e.ColumnIndex].Name == "Validate")
                                         {
-                                            ((DataGridView)sysDataGridMailbox)[e.ColumnIndex - 1, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
-                                            ((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Value = Resources.Invalid;
-                                            ((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Tag = "Invalid";
+                                            sysDataGridMailbox[e.ColumnIndex - 1, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
+                                            sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Value = Resources.Invalid;
+                                            sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Tag = "Invalid";
                                         }
                                         else
                                         {
-                                            ((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
-                                            ((DataGridView)sysDataGridMailbox)[e.ColumnIndex + 1, e.RowIndex].Value = Resources.Invalid;
-                                            ((DataGridView)sysDataGridMailbox)[e.ColumnIndex + 1, e.RowIndex].Tag = "Invalid";
+                                            sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
+                                            sysDataGridMailbox[e.ColumnIndex + 1, e.RowIndex].Value = Resources.Invalid;
+                                            sysDataGridMailbox[e.ColumnIndex + 1, e.RowIndex].Tag = "Invalid";
                                         }
                                     }
                                     else
                                     {
-                                        ((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
-                                        ((DataGridView)sysDataGridMailbox)[e.ColumnIndex + 1, e.RowIndex].Value = Resources.Invalid;
-                                        ((DataGridView)sysDataGridMailbox)[e.ColumnIndex + 1, e.RowIndex].Tag = "Invalid";
+                                        sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
+                                        sysDataGridMailbox[e.ColumnIndex + 1, e.RowIndex].Value = Resources.Invalid;
+                                        sysDataGridMailbox[e.ColumnIndex + 1, e.RowIndex].Tag = "Invalid";
 
                                     }
-                                    ((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
-                                    ((DataGridView)sysDataGridMailbox)[e.ColumnIndex + 1, e.RowIndex].Value = Resources.Invalid;
-                                    ((DataGridView)sysDataGridMailbox)[e.ColumnIndex + 1, e.RowIndex].Tag = "Invalid";
+                                    sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
+                                    sysDataGridMailbox[e.ColumnIndex + 1, e.RowIndex].Value = Resources.Invalid;
+                                    sysDataGridMailbox[e.ColumnIndex + 1, e.RowIndex].Tag = "Invalid";
                                 }
                                 catch (System.Exception ex)
                                 {
@@ -1120,27 +1120,27 @@ namespace ExportModule.UserControls
                         {
                             if (f_bIsValidMailbox)
                             {
-                                ((DataGridView)sysDataGridMailbox)[4, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
-                                if (((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag == null
-                                    || string.IsNullOrEmpty(((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString()))
-                                    ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag = ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value;
-                                ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value = new string('●', ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value.ToString().Length);
-                                ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
-                                ((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
+                                sysDataGridMailbox[4, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
+                                if (sysDataGridMailbox[3, e.RowIndex].Tag == null
+                                    || string.IsNullOrEmpty(sysDataGridMailbox[3, e.RowIndex].Tag.ToString()))
+                                    sysDataGridMailbox[3, e.RowIndex].Tag = sysDataGridMailbox[3, e.RowIndex].Value;
+                                sysDataGridMailbox[3, e.RowIndex].Value = new string('●', sysDataGridMailbox[3, e.RowIndex].Value.ToString().Length);
+                                sysDataGridMailbox[3, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
+                                sysDataGridMailbox[2, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
 
-                                ((DataGridView)sysDataGridMailbox)[4, e.RowIndex].Value = Resources.valid;
-                                ((DataGridView)sysDataGridMailbox)[4, e.RowIndex].Tag = "Valid";
+                                sysDataGridMailbox[4, e.RowIndex].Value = Resources.valid;
+                                sysDataGridMailbox[4, e.RowIndex].Tag = "Valid";
                             }
                             else
                             {
-                                ((DataGridView)sysDataGridMailbox)[4, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
-                                if (string.IsNullOrEmpty(((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString()))
-                                    ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag = ((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Value;
-                                ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value = new string('●', ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value.ToString().Length);
-                                ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
-                                ((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
-                                ((DataGridView)sysDataGridMailbox)[4, e.RowIndex].Value = Resources.Invalid;
-                                ((DataGridView)sysDataGridMailbox)[4, e.RowIndex].Tag = "Invalid";
+                                sysDataGridMailbox[4, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
+                                if (string.IsNullOrEmpty(sysDataGridMailbox[3, e.RowIndex].Tag.ToString()))
+                                    sysDataGridMailbox[3, e.RowIndex].Tag = sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Value;
+                                sysDataGridMailbox[3, e.RowIndex].Value = new string('●', sysDataGridMailbox[3, e.RowIndex].Value.ToString().Length);
+                                sysDataGridMailbox[3, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
+                                sysDataGridMailbox[2, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
+                                sysDataGridMailbox[4, e.RowIndex].Value = Resources.Invalid;
+                                sysDataGridMailbox[4, e.RowIndex].Tag = "Invalid";
                             }
                         }
                     }
@@ -1150,30 +1150,30 @@ namespace ExportModule.UserControls
                         {
                             if (f_bIsValidMailbox)
                             {
-                                ((DataGridView)sysDataGridMailbox)[e.ColumnIndex - 1, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
+                                sysDataGridMailbox[e.ColumnIndex - 1, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
                                 if (!Settings.GeneralSettings.m_strExchUseCSV)
                                 {
-                                    ((DataGridView)sysDataGridMailbox)[e.ColumnIndex + 1, e.RowIndex].Value = Resources.valid;
-                                    ((DataGridView)sysDataGridMailbox)[e.ColumnIndex + 1, e.RowIndex].Tag = "valid";
+                                    sysDataGridMailbox[e.ColumnIndex + 1, e.RowIndex].Value = Resources.valid;
+                                    sysDataGridMailbox[e.ColumnIndex + 1, e.RowIndex].Tag = "valid";
                                 }
                                 else
                                 {
-                                    ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value = Resources.valid;
-                                    ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag = "valid";
+                                    sysDataGridMailbox[3, e.RowIndex].Value = Resources.valid;
+                                    sysDataGridMailbox[3, e.RowIndex].Tag = "valid";
                                 }
                             }
                             else
                             {
-                                ((DataGridView)sysDataGridMailbox)[e.ColumnIndex - 1, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
+                                sysDataGridMailbox[e.ColumnIndex - 1, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
                                 if (!Settings.GeneralSettings.m_strExchUseCSV)
                                 {
-                                    ((DataGridView)sysDataGridMailbox)[e.ColumnIndex + 1, e.RowIndex].Value = Resources.Invalid;
-                                    ((DataGridView)sysDataGridMailbox)[e.ColumnIndex + 1, e.RowIndex].Tag = "Invalid";
+                                    sysDataGridMailbox[e.ColumnIndex + 1, e.RowIndex].Value = Resources.Invalid;
+                                    sysDataGridMailbox[e.ColumnIndex + 1, e.RowIndex].Tag = "Invalid";
                                 }
                                 else
                                 {
-                                    ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value = Resources.Invalid;
-                                    ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag = "Invalid";
+                                    sysDataGridMailbox[3, e.RowIndex].Value = Resources.Invalid;
+                                    sysDataGridMailbox[3, e.RowIndex].Tag = "Invalid";
                                 }
                             }
                         }
@@ -1181,26 +1181,26 @@ namespace ExportModule.UserControls
                         {
                             if (f_bIsValidMailbox)
                             {
-                                ((DataGridView)sysDataGridMailbox)[4, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
-                                if (((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag == null
-                                    || string.IsNullOrEmpty(((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString()))
-                                    ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag = ((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Value;
-                                ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value = new string('●', ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value.ToString().Length);
-                                ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
-                                ((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
+                                sysDataGridMailbox[4, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
+                                if (sysDataGridMailbox[3, e.RowIndex].Tag == null
+                                    || string.IsNullOrEmpty(sysDataGridMailbox[3, e.RowIndex].Tag.ToString()))
+                                    sysDataGridMailbox[3, e.RowIndex].Tag = sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Value;
+                                sysDataGridMailbox[3, e.RowIndex].Value = new string('●', sysDataGridMailbox[3, e.RowIndex].Value.ToString().Length);
+                                sysDataGridMailbox[3, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
+                                sysDataGridMailbox[2, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Underline);
 
-                                ((DataGridView)sysDataGridMailbox)[4, e.RowIndex].Value = Resources.valid;
+                                sysDataGridMailbox[4, e.RowIndex].Value = Resources.valid;
                             }
                             else
                             {
-                                ((DataGridView)sysDataGridMailbox)[4, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
-                                if (((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag == null
-                                    || string.IsNullOrEmpty(((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag.ToString()))
-                                    ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Tag = ((DataGridView)sysDataGridMailbox)[e.ColumnIndex, e.RowIndex].Value;
-                                ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value = new string('●', ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Value.ToString().Length);
-                                ((DataGridView)sysDataGridMailbox)[3, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
-                                ((DataGridView)sysDataGridMailbox)[2, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
-                                ((DataGridView)sysDataGridMailbox)[4, e.RowIndex].Value = Resources.Invalid;
+                                sysDataGridMailbox[4, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
+                                if (sysDataGridMailbox[3, e.RowIndex].Tag == null
+                                    || string.IsNullOrEmpty(sysDataGridMailbox[3, e.RowIndex].Tag.ToString()))
+                                    sysDataGridMailbox[3, e.RowIndex].Tag = sysDataGridMailbox[e.ColumnIndex, e.RowIndex].Value;
+                                sysDataGridMailbox[3, e.RowIndex].Value = new string('●', sysDataGridMailbox[3, e.RowIndex].Value.ToString().Length);
+                                sysDataGridMailbox[3, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
+                                sysDataGridMailbox[2, e.RowIndex].Style.Font = new Font(newFont, FontStyle.Strikeout);
+                                sysDataGridMailbox[4, e.RowIndex].Value = Resources.Invalid;
                             }
                         }
                     }

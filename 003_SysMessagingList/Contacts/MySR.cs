@@ -1,6 +1,5 @@
 #region
 
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 #endregion
@@ -9,12 +8,10 @@ namespace GalneVan.Widgets.BriroNex.Contacts
 {
     public class MySR : ToolStripSystemRenderer
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public MySR()
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnRenderToolStripBorder(ToolStripRenderEventArgs e)
         {
         }

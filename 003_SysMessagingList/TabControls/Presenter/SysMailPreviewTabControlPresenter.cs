@@ -30,7 +30,7 @@ namespace GalneVan.Widgets.BriroNex.TabControls.Presenter
 
             try
             {
-                this.CLASS_NAME = Convert.ToString(this.GetType().Name);
+                this.CLASS_NAME = this.GetType().Name;
             }
             catch (Exception ex)
             {

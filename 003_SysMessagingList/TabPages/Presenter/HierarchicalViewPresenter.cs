@@ -11,7 +11,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             CLASS_NAME = "HierarchicalViewPresenter";
             try
             {
-                CLASS_NAME = Convert.ToString(this.GetType().Name);
+                CLASS_NAME = this.GetType().Name;
             }
             catch (Exception ex)
             {

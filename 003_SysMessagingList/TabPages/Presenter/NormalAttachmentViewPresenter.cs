@@ -1,4 +1,3 @@
-using SolnoNexLogWriter = GalneVan.Widgets.BriroNex;
 using Microsoft.Win32;
 using System;
 using System.IO;
@@ -66,11 +65,11 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             CLASS_NAME = "NormalAttachmentViewPresenter";
             try
             {
-                CLASS_NAME = Convert.ToString(GetType().Name);
+                CLASS_NAME = GetType().Name;
             }
             catch (Exception ex)
             {
-                SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, "Constructor", ex);
+                MainUserControl.LogError(CLASS_NAME, "Constructor", ex);
             }
         }
 
@@ -101,7 +100,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                     }
                     catch (Exception ex)
                     {
-                        SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, "InitViewDetails", ex);
+                        MainUserControl.LogError(CLASS_NAME, "InitViewDetails", ex);
                     }
                 }
                 else
@@ -112,7 +111,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             }
             catch (Exception ex)
             {
-                SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, "InitViewDetails", ex);
+                MainUserControl.LogError(CLASS_NAME, "InitViewDetails", ex);
             }
 
             finally
@@ -183,11 +182,11 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                     }
                     catch (Exception ex)
                     {
-                        SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, "IsFileOfTypeMSOffice", ex);
+                        MainUserControl.LogError(CLASS_NAME, "IsFileOfTypeMSOffice", ex);
                     }
                 }
             }
-            catch (Exception ex) { SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, "IsFileOfTypeMSOffice", ex); }
+            catch (Exception ex) { MainUserControl.LogError(CLASS_NAME, "IsFileOfTypeMSOffice", ex); }
             return ret;
         }
         private OfficeComponent GetOfficeComponentPath(OfficeComponent p_officeComponent)
@@ -221,7 +220,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                 }
                 catch (Exception ex)
                 {
-                    SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, "GetOfficeComponentPath", ex);
+                    MainUserControl.LogError(CLASS_NAME, "GetOfficeComponentPath", ex);
                 }
 
                 if (rk != null)
@@ -238,7 +237,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                     }
                     catch (Exception ex)
                     {
-                        SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, "GetOfficeComponentPath", ex);
+                        MainUserControl.LogError(CLASS_NAME, "GetOfficeComponentPath", ex);
                     }
                 }
                 if (rk != null)
@@ -271,7 +270,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                     }
                     catch (Exception ex)
                     {
-                        SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, "GetOfficeComponentPath", ex);
+                        MainUserControl.LogError(CLASS_NAME, "GetOfficeComponentPath", ex);
                     }
                     switch (p_officeComponent)
                     {
@@ -332,7 +331,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             }
             catch (Exception ex)
             {
-                SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, "isMSOfficeFileOfVersion2007", ex);
+                MainUserControl.LogError(CLASS_NAME, "isMSOfficeFileOfVersion2007", ex);
             }
             try
             {
@@ -353,7 +352,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             }
             catch (Exception ex)
             {
-                SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, "isMSOfficeFileOfVersion2007", ex);
+                MainUserControl.LogError(CLASS_NAME, "isMSOfficeFileOfVersion2007", ex);
             }
             return detail;
         }
@@ -530,7 +529,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                 }
                 catch (Exception ex)
                 {
-                    SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, "IsOfficeFile", ex);
+                    MainUserControl.LogError(CLASS_NAME, "IsOfficeFile", ex);
                 }
             }
             finally
@@ -645,7 +644,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                         }
                         catch (Exception ex)
                         {
-                            SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, " WriteAttachmentArrayInFile", ex);
+                            MainUserControl.LogError(CLASS_NAME, " WriteAttachmentArrayInFile", ex);
                             return false;
                         }
                     }
@@ -657,7 +656,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             }
             catch (Exception ex)
             {
-                SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, " WriteAttachmentArrayInFile", ex);
+                MainUserControl.LogError(CLASS_NAME, " WriteAttachmentArrayInFile", ex);
                 return false;
             }
 
@@ -760,7 +759,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
                     }
                     catch (Exception ex)
                     {
-                        SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, " WriteDocumentArrayInFile", ex);
+                        MainUserControl.LogError(CLASS_NAME, " WriteDocumentArrayInFile", ex);
                         return false;
                     }
                 }
@@ -771,7 +770,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             }
             catch (Exception ex)
             {
-                SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, " WriteDocumentArrayInFile", ex);
+                MainUserControl.LogError(CLASS_NAME, " WriteDocumentArrayInFile", ex);
                 return false;
             }
 
@@ -788,7 +787,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             }
             catch (Exception ex)
             {
-                SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, " WriteAttachmentArrayInFile", ex);
+                MainUserControl.LogError(CLASS_NAME, " WriteAttachmentArrayInFile", ex);
                 return false;
             }
             finally
@@ -876,7 +875,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             }
             catch (Exception ex)
             {
-                SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, "DeletePreviewFiles", ex);
+                MainUserControl.LogError(CLASS_NAME, "DeletePreviewFiles", ex);
             }
         }
         internal void DeleteFile(string FilePath)
@@ -890,7 +889,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             }
             catch (Exception ex)
             {
-                SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, "DeleteFile", ex);
+                MainUserControl.LogError(CLASS_NAME, "DeleteFile", ex);
             }
         }
         internal void DeleteFiles(string[] FilesPaths)
@@ -917,7 +916,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             }
             catch (Exception ex)
             {
-                SolnoNexLogWriter.MainUserControl.LogError(CLASS_NAME, "DeleteFiles", ex);
+                MainUserControl.LogError(CLASS_NAME, "DeleteFiles", ex);
             }
         }
         #endregion EXTERNAL METHODS

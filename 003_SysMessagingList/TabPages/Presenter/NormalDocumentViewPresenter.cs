@@ -79,7 +79,7 @@ namespace GalneVan.Widgets.BriroNex.TabPages.Presenter
             CLASS_NAME = "NormalDocumentViewPresenter";
             try
             {
-                CLASS_NAME = Convert.ToString(this.GetType().Name);
+                CLASS_NAME = this.GetType().Name;
             }
             catch (Exception ex)
             {
