@@ -250,7 +250,7 @@ namespace ExportModule.UserControls
         }
         private void CloseProgressWindow()
         {
-            while (null == progress || !progress.Visible)
+            while (null == progress || !progress.IsHandleCreated || !progress.Visible)
                 Thread.Sleep(10);
             progress.Invoke((MethodInvoker)(() =>
             {
